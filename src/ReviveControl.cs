@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// Opened by GameControl.GameEnd while the game is paused: revive at full health for gems, or give
+/// up and see the results.
+/// </summary>
+public class ReviveControl : MonoBehaviour {
+
+	public GameObject btRevive;
+	public GameObject btGiveUp;
+	public UILabel label;
+
+	private int cost = 20;
+
+	void Start(){
+		UIEventListener.Get(btRevive).onClick = OnClickButton;
+		UIEventListener.Get(btGiveUp).onClick = OnClickButton;
+	}
+
+	public void Show(){
+		gameObject.SetActive(true);
+		label.text = "花费" + cost + "宝石复活？（拥有" + PlayerPrefs.GetInt("jewel", 0) + "）";
+	}
+
+	void OnClickButton(GameObject go){
+		GameControl gc = GameControl.instance;
+		if(go == btRevive){
+			int jewel = PlayerPrefs.GetInt("jewel", 0);
+			if(jewel < cost){
+				label.text = "宝石不足！";
+				return;
+			}
+			PlayerPrefs.SetInt("jewel", jewel - cost);
+			PlayerData.instance.jewel = jewel - cost;
+			gameObject.SetActive(false);
+			gc.eButton.SetActive(true);
+			gc.nguiJoystick.SetActive(true);
+			gc.rControl.pauseButton.SetActive(true);
+			gc.PauseGame(false);
+			PlayerManager.instance.health.GetMedicine();
+			// A few seconds to get away from the monsters around.
+			PlayerManager.instance.SetInvincible();
+		}else if(go == btGiveUp){
+			gameObject.SetActive(false);
+			// Time runs again for the result screen and the scenes after it; only the input stays off.
+			gc.PauseGame(false);
+			gc.eJoystick.enable = false;
+			gc.StopGame();
+			PlayerManager.instance.Dead();
+			gc.rControl.Show(false);
+		}
+	}
+}

@@ -1,0 +1,103 @@
+// Replacement for NGUI's UITweener, TweenPosition, TweenAlpha, AnimationOrTween.Direction and
+// RealTime: tweens run on real time (unaffected by Time.timeScale) while enabled and fire onFinished.
+// Written from this project's callers.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace AnimationOrTween {
+	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
+}
+
+public static class RealTime {
+	public static float time { get { return Time.realtimeSinceStartup; } }
+}
+
+public abstract class UITweener : MonoBehaviour {
+	public enum Style { Once, Loop, PingPong }
+
+	// The tween whose onFinished is running.
+	public static UITweener current;
+
+	public Style style = Style.Once;
+	public float delay;
+	public float duration = 1f;
+	public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+	float mFactor, mDir = 1f, mStartTime, mLast;
+	bool mStarted;
+
+	public AnimationOrTween.Direction direction {
+		get { return mDir < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
+	}
+
+	protected void OnEnable() {
+		mLast = RealTime.time;
+	}
+
+	// The first frame after a reset starts the clock (after delay); a Once tween that passes its end
+	// stops, then runs onFinished, which may play it again.
+	protected void Update() {
+		float now = RealTime.time;
+		if (!mStarted) {
+			mStarted = true;
+			mStartTime = now + delay;
+			mLast = now;
+		}
+		if (now < mStartTime) return;
+		float dt = now - Mathf.Max(mLast, mStartTime);
+		mLast = now;
+		mFactor += mDir * (duration > 0f ? dt / duration : 1f);
+		if (style == Style.Loop && (mFactor > 1f || mFactor < 0f)) {
+			mFactor -= Mathf.Floor(mFactor);
+		} else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f)) {
+			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
+			mDir = -mDir;
+		}
+		if (style == Style.Once && (duration <= 0f || mFactor > 1f || mFactor < 0f)) {
+			mFactor = Mathf.Clamp01(mFactor);
+			OnUpdate(mFactor);
+			enabled = false;
+			UITweener before = current;
+			current = this;
+			EventDelegate.Execute(onFinished);
+			current = before;
+		} else {
+			OnUpdate(mFactor);
+		}
+	}
+
+	public void Play(bool forward = true) {
+		mDir = forward ? 1f : -1f;
+		enabled = true;
+	}
+
+	public void PlayForward() { Play(true); }
+
+	public void PlayReverse() { Play(false); }
+
+	// Back to the start of the current direction: from for forward, to for reverse.
+	public void ResetToBeginning() {
+		mStarted = false;
+		mFactor = mDir < 0f ? 1f : 0f;
+		OnUpdate(mFactor);
+	}
+
+	protected abstract void OnUpdate(float factor);
+}
+
+public class TweenPosition : UITweener {
+	public Vector3 from, to;
+
+	protected override void OnUpdate(float factor) {
+		transform.localPosition = from * (1f - factor) + to * factor;
+	}
+}
+
+public class TweenAlpha : UITweener {
+	public float from = 1f, to = 1f;
+
+	protected override void OnUpdate(float factor) {
+		UIWidget widget = GetComponent<UIWidget>();
+		if (widget != null) widget.alpha = Mathf.Lerp(from, to, factor);
+	}
+}
