@@ -154,9 +154,11 @@ public class GameHost {
 		output.AppendLine(line);
 	}
 
-	// Runs n fixed frames, reporting each scene change.
+	// Runs n fixed frames, reporting each scene change; while a server request is unanswered, at the
+	// pace of real time, as a phone's frames take it.
 	void Frames(int n) {
 		for (int i = 0; i < n; i++) {
+			if (SocketConnection.instance.waiting > 0) System.Threading.Thread.Sleep((int)(Step * 1000));
 			EngineHost.Step(Step);
 			string now = Application.loadedLevelName;
 			if (now != sceneName) {
@@ -244,6 +246,8 @@ public class GameHost {
 		if (label != null) s.Append(" label=\"" + label.text + "\"");
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null) s.Append(" sprite=" + sprite.spriteName);
+		UIWidget widget = go.GetComponent<UIWidget>();
+		if (widget != null && widget.alpha != 1f) s.Append(" alpha=" + widget.alpha.ToString("0.##", CultureInfo.InvariantCulture));
 		tk2dSprite tk = go.GetComponent<tk2dSprite>();
 		if (tk != null) s.Append(" tk2d=" + tk.spriteName);
 		UISlider slider = go.GetComponent<UISlider>();

@@ -91,10 +91,6 @@ public class MaterialControl : MonoBehaviour
     }
 
     #endregion
-    /// <summary>
-    /// Buying adds exactly one material_6 no matter what label_count shows, while price charges 50
-    /// per counted unit.
-    /// </summary>
     void OnClickButton(GameObject go)
     {
         if (go == button_makesure)
@@ -109,7 +105,7 @@ public class MaterialControl : MonoBehaviour
                 PlayerPrefs.SetInt("jewel", temp);
 
                 temp = PlayerPrefs.GetInt("material_6", 0);
-                temp++;
+                temp += price / 50;
                 PlayerPrefs.SetInt("material_6", temp);
 
                 Loom.QueueOnMainThread(() =>

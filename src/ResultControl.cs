@@ -91,7 +91,6 @@ public class ResultControl : MonoBehaviour {
 			
 		}else if(PlayerData.instance.chapter_index == (int)PlayerData.eChapter.infinite){
             resultlabels[2].text = DataManager.instance.gold.ToString();
-            resultlabels[5].text = GameData.instance.levelExp.ToString(); ;
             resultlabels[4].enabled = true;
             resultlabels[4].text = "x" + jewelCount;
             jewelSprite.enabled = true;
@@ -104,6 +103,7 @@ public class ResultControl : MonoBehaviour {
             // Integer maths, e.g. 30 seconds gives 1 + 60 + 10*10/10 = 71 experience and 1 + 60 +
             // 100/20 = 66 gold.
             GameData.instance.levelExp = 1 + time * 2 + (time / 3) * (time / 3) / 10;
+            resultlabels[5].text = GameData.instance.levelExp.ToString(); ;
             float expAdditon = 1f + PlayerData.instance.addition_2 * 0.5f * PlayerData.instance.addition_2time == 0 ? 0 : 1;
             GameData.instance.levelExp = (int)(GameData.instance.levelExp * expAdditon);
             Debug.Log("expAdditon = " + expAdditon);

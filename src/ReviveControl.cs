@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Opened by GameControl.GameEnd while the game is paused: revive at full health for gems, or give
-/// up and see the results.
+/// up (as too few gems do) and see the results.
 /// </summary>
 public class ReviveControl : MonoBehaviour {
 
@@ -24,15 +24,11 @@ public class ReviveControl : MonoBehaviour {
 
 	void OnClickButton(GameObject go){
 		GameControl gc = GameControl.instance;
-		if(go == btRevive){
-			int jewel = PlayerPrefs.GetInt("jewel", 0);
-			if(jewel < cost){
-				label.text = "宝石不足！";
-				return;
-			}
+		int jewel = PlayerPrefs.GetInt("jewel", 0);
+		gameObject.SetActive(false);
+		if(go == btRevive && jewel >= cost){
 			PlayerPrefs.SetInt("jewel", jewel - cost);
 			PlayerData.instance.jewel = jewel - cost;
-			gameObject.SetActive(false);
 			gc.eButton.SetActive(true);
 			gc.nguiJoystick.SetActive(true);
 			gc.rControl.pauseButton.SetActive(true);
@@ -40,8 +36,7 @@ public class ReviveControl : MonoBehaviour {
 			PlayerManager.instance.health.GetMedicine();
 			// A few seconds to get away from the monsters around.
 			PlayerManager.instance.SetInvincible();
-		}else if(go == btGiveUp){
-			gameObject.SetActive(false);
+		}else{
 			// Time runs again for the result screen and the scenes after it; only the input stays off.
 			gc.PauseGame(false);
 			gc.eJoystick.enable = false;

@@ -19,6 +19,9 @@ public class SocketConnection
 
 	private TcpClient client;
 
+	// Requests not yet answered: the host lets real time pass while there are any.
+	public int waiting;
+
 	public static SocketConnection instance
 	{
 		get
@@ -36,6 +39,7 @@ public class SocketConnection
 	/// </summary>
 	public void SendData( int cmd, string data )
 	{
+		Interlocked.Increment( ref waiting );
 		Thread thread = new Thread( () => Send( cmd + "|" + data ) );
 		thread.IsBackground = true;
 		thread.Start();
@@ -61,6 +65,7 @@ public class SocketConnection
 			{
 				client = null;
 				Loom.QueueOnMainThread( () => Debug.Log( "SocketConnection: " + address + ":" + port + " " + e.Message ) );
+				Interlocked.Decrement( ref waiting );
 			}
 		}
 	}
@@ -82,6 +87,7 @@ public class SocketConnection
 						PlayerData.instance.noticeEvent( fields );
 					}
 				} );
+				Interlocked.Decrement( ref waiting );
 			}
 		}
 		catch( IOException )

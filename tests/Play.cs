@@ -13,7 +13,10 @@ public sealed class Play {
 	public readonly GameHost Host;
 	public readonly string Startup;
 
-	public Play(params (string key, object value)[] saved) {
+	public Play(params (string key, object value)[] saved) : this(null, saved) { }
+
+	// server: the game server's "HOST:PORT", as the host's --server option.
+	public Play(string server, params (string key, object value)[] saved) {
 		string prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 		EngineHost.Reset();
 		EngineHost.PrefsPath = prefs;
@@ -22,7 +25,7 @@ public sealed class Play {
 			else if (value is float f) PlayerPrefs.SetFloat(key, f);
 			else PlayerPrefs.SetString(key, (string)value);
 		}
-		Host = new GameHost(prefs);
+		Host = new GameHost(prefs, server);
 		Startup = Host.Startup;
 	}
 

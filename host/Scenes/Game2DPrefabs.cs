@@ -76,7 +76,8 @@ public static class Game2DPrefabs {
 			// Low: the gun ignores monsters nearer than 3, and melee ones stop 4 from the hero's feet.
 			GameObject gun = Obj("Gun", p, 0, 0.5f);
 			FxManager fx = Add<FxManager>(Obj("Fx", p, 0, 1.5f));
-			Movement movement = Add<Movement>(p, m => { m.speed = 8; m.animator = animator; });
+			// Speed 5, as PlayerManager's examples of its speed slots take it.
+			Movement movement = Add<Movement>(p, m => { m.speed = 5; m.animator = animator; });
 			Health health = Add<Health>(p);
 			Add<PlayerManager>(p, m => {
 				m.movement = movement; m.health = health; m.body = body; m.bodySprite = sprite.GetComponent<tk2dSprite>();

@@ -167,8 +167,6 @@ public static class Game2DScene {
 		GameObject panelLock = Sprite(result, "Panel_lock", "底框").gameObject;
 		Label(panelLock, "Label_lock", "解锁后续关卡");
 		GameObject unlock = TextButton(panelLock, "Button_unlock", "解锁", -120, -100);
-		GameObject closeLock = Button(panelLock, "Button_unlockNo", "关闭", true);
-		OnClick(closeLock, () => panelLock.SetActive(false));
 		panelLock.SetActive(false);
 		ResultControl resultControl = Add<ResultControl>(result, r => {
 			r.btRestart = restart; r.btNext = next; r.btBack = back; r.title = title; r.charater = resultCharacter;

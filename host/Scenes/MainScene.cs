@@ -263,7 +263,7 @@ public static partial class MainScene {
 
 	static void BuildNotices(GameObject root, GameObject open) {
 		GameObject p = Panel(root, "panel_notice", open);
-		UIGrid grid = Add<UIGrid>(Obj("Grid", p));
+		UIGrid grid = Add<UIGrid>(Obj("Grid", p), g => { g.maxPerLine = 1; g.cellHeight = 120; });
 		Add<NoticeControl>(p, n => { n.listGrid = grid; n.itemPrefab = noticeItem; });
 	}
 

@@ -66,9 +66,11 @@ public abstract class UITweener : MonoBehaviour {
 		}
 	}
 
+	// NGUI's Play steps the tween at once: played from its own onFinished toward the end it stands at,
+	// it stops there without finishing again.
 	public void Play(bool forward = true) {
 		mDir = forward ? 1f : -1f;
-		enabled = true;
+		enabled = current != this || style != Style.Once || mFactor != (forward ? 1f : 0f);
 	}
 
 	public void PlayForward() { Play(true); }
