@@ -83,10 +83,12 @@ public class ChapterTests {
 		Assert.Contains("at (0.0, -720.0, 0.0)", play.Run("show Panel_info"));
 		Assert.Contains("Billing: 1-0 unpaid", play.Run("tap Button_lock", "wait 1"));
 		Assert.Equal(0, Play.Pref("ChapterLock"));
-		play.Run("tap Button_close_lock");
-		Assert.Contains("inactive", play.Run("show Panel_lock"));
+		Assert.Contains(" active", play.Run("show Panel_lock"));
 
-		PlayerPrefs.SetInt("ChapterLock", 1);
+		BillingService.PayForTests = true;                         // the test's own call: paid
+		try { play.Run("tap Button_lock", "wait 1"); } finally { BillingService.PayForTests = false; }
+		Assert.Equal(1, Play.Pref("ChapterLock"));
+		Assert.Contains("inactive", play.Run("show Panel_lock"));
 		play.Run("tap Stage_5", "wait 1", "tap Button_startGame");
 		Assert.Contains("inactive", play.Run("show Panel_lock"));
 		Assert.Contains("体力不足", play.Run("show Label_tip"));

@@ -42,9 +42,8 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void LookCyclesWithinTheSavedGenderAndGiftButtonHidesAt1110() {
-		Play play = Main(("role_sprite", WWW.EscapeURL("男3")), ("gift", "1110"));
-		Assert.Contains("inactive", play.Run("show button_gift"));
+	public void LookCyclesWithinTheSavedGender() {
+		Play play = Main(("role_sprite", WWW.EscapeURL("男3")));
 		play.Run("tap button_person");
 		Assert.Equal("男1", Look());
 		play.Run("pref role_sprite \"%e5%a5%b32\"", "tap button_person");    // a girl's look on a boy: left as it is
@@ -84,24 +83,26 @@ public class MenuTests {
 
 	[Fact]
 	public void GiftPackUnpaidFailsAndPaidIsSaved() {
-		Play play = Main(("gift", "1100"));
-		string packs = play.Run("tap button_gift", "list panel_giftpack");
-		Assert.Contains("button_gift2 inactive", packs);
+		Play play = Main();
+		play.Run("tap button_gift");
 		string shown = play.Run("tap button_gift3", "list panel_gift");
 		foreach (string s in new[] { "至尊无双包", "180宝石、10000金币", "价格: 15 RMB", "sprite=lph3" }) Assert.Contains(s, shown);
 		Assert.Contains("购买失败!", play.Run("tap button_buy", "show label_tips"));
 		Assert.Equal(5000, Play.Pref("gold"));
 		Assert.Contains("panel_gift inactive", play.Run("wait 1.5", "show panel_gift"));
 
-		BillingService.PayForTests = true;
+		BillingService.PayForTests = true;                                  // the test's own call: paid
 		try {
 			Assert.Contains("购买成功!", play.Run("tap button_gift3", "tap button_buy", "show label_tips"));
+			Assert.Equal("0010", PlayerPrefs.GetString("gift"));
+			Assert.Contains("button_gift3 inactive", play.Run("list panel_giftpack"));
+			Assert.Contains(" active", play.Run("show Anchor_top/button_gift"));
+			play.Run("wait 1.5", "tap button_gift1", "tap button_buy", "wait 1.5", "tap button_gift2", "tap button_buy");
 		} finally { BillingService.PayForTests = false; }
-		Assert.Equal(15000, Play.Pref("gold"));
-		Assert.Equal(230, Play.Pref("jewel"));
+		Assert.Equal(20000, Play.Pref("gold"));
+		Assert.Equal(350, Play.Pref("jewel"));
 		Assert.Equal("1110", PlayerPrefs.GetString("gift"));
-		Assert.Contains("button_gift3 inactive", play.Run("list panel_giftpack"));
-		Assert.Contains("label=\"15000\"", play.Run("show label_gold"));
+		Assert.Contains("label=\"20000\"", play.Run("show label_gold"));
 		Assert.Contains("inactive", play.Run("show Anchor_top/button_gift"));
 	}
 

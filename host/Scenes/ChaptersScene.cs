@@ -61,8 +61,6 @@ public static class ChaptersScene {
 		GameObject panelLock = Obj("Panel_lock", root);
 		Label(panelLock, "Label_lock", "解锁后续关卡");
 		GameObject buttonLock = Button(panelLock, "Button_lock", "解锁");
-		// Unpaid, the panel is closed by its own button (NGUI wiring; ChapterControl.PayFail does nothing).
-		EventDelegate.Add(Button(panelLock, "Button_close_lock", "关闭", true).GetComponent<UIButton>().onClick, () => panelLock.SetActive(false));
 		panelLock.SetActive(false);
 
 		GameObject back = Button(root, "Button_back", "返回");

@@ -2,7 +2,7 @@ using UnityEngine;
 using static SceneKit;
 
 // The Loading scene: the loading animation that ends on "load最后", the tips label, the loading
-// monster and hero prefabs, ResLoader and the cross-scene MediaPlayer.
+// monster and hero prefabs, ResLoader, the cross-scene MediaPlayer and Loom.
 public static class LoadingScene {
 
 	public static void Register() {
@@ -24,5 +24,6 @@ public static class LoadingScene {
 		Add<Loading>(panel, l => { l.sprite = sprite; l.label_tips = tips; });
 		Add<ResLoader>(Obj("ResLoader"));
 		Add<MediaPlayer>(Obj("MediaPlayer"));
+		Add<Loom>(Obj("Loom"));
 	}
 }
