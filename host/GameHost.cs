@@ -10,7 +10,7 @@ using UnityEngine;
 // executes typed commands, returning what they printed.
 public class GameHost {
 
-	public const float Step = 1f / 30f;
+	const float Step = 1f / 30f;
 	readonly StringBuilder output = new StringBuilder();
 	string sceneName;
 	static GameHost current;

@@ -45,6 +45,22 @@ public static class SceneKit {
 		return t;
 	}
 
+	// A panel parked below the screen and the tween that slides it up into place.
+	public static UITweener Slide(GameObject panel, float duration) {
+		panel.transform.localPosition = new Vector3(0, -720, 0);
+		return Tween<TweenPosition>(panel, duration, t => { t.from = panel.transform.localPosition; t.to = Vector3.zero; });
+	}
+
+	public static void OnClick(GameObject button, EventDelegate.Callback call) {
+		EventDelegate.Add(button.GetComponent<UIButton>().onClick, call);
+	}
+
+	public static T[] Each<T>(int count, Func<int, T> make) {
+		T[] a = new T[count];
+		for (int i = 0; i < count; i++) a[i] = make(i);
+		return a;
+	}
+
 	// "a/b/c" below root; null when missing.
 	public static GameObject Child(GameObject root, string path) {
 		Transform t = root.transform.Find(path);

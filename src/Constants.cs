@@ -1,7 +1,7 @@
 public class Constants
 {
 	/// <summary>
-	/// The scene Loading goes on to; the first start goes to the main menu.
+	/// The scene Loading goes on to; at start-up, the main menu.
 	/// </summary>
 	public static string targetSence = "Main";
 

@@ -7,18 +7,7 @@ using PathologicalGames;
 /// </summary>
 public class ItemWeapon : MonoBehaviour {
 
-	private int _id;
-
-	/// <summary>
-	/// Also shows the weapon's picture, named as in WeaponData.names.
-	/// </summary>
-	public int id{
-		get{ return _id; }
-		set{
-			_id = value;
-			GetComponentInChildren<tk2dSprite>().SetSprite(WeaponData.names[value - 1]);
-		}
-	}
+	public int id;
 
 	void OnTriggerEnter2D(Collider2D co){
 		if(PlayerManager.instance == null || co != PlayerManager.instance.body || !PoolManager.Pools["Item"].IsSpawned(transform))

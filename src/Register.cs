@@ -48,7 +48,7 @@ public class Register : MonoBehaviour
             // Saved the way MainControl reads them: the nickname and the look URL-escaped.
             PlayerPrefs.SetString("nickname", WWW.EscapeURL(nickname));
             PlayerPrefs.SetInt("avatar", avatar);
-            PlayerPrefs.SetString("role_sprite", WWW.EscapeURL(avatar == 0 ? "男1" : "女1"));
+            PlayerPrefs.SetString("role_sprite", WWW.EscapeURL(sprite_role.spriteName));
             PlayerPrefs.SetInt("firstrun", 1);
 
             Constants.targetSence = "Main";

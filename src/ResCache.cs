@@ -94,13 +94,7 @@ public class ResCache : MonoBehaviour
 	/// </summary>
 	private IEnumerator PoolInit( float interval )
 	{
-		if( PoolManager.Pools.ContainsKey( "Monster" ) )
-		{
-			PoolManager.Pools.Destroy( "Monster" );
-			yield return null;
-		}
-		PoolManager.Pools.Create( "Monster" );
-		DontDestroyOnLoad( PoolManager.Pools["Monster"].gameObject );
+		DontDestroyOnLoad( PoolManager.Pools.Create( "Monster" ).gameObject );
 		yield return null;
 
 		for( int i = idList.Count - 1; i >= 0; i-- )
@@ -116,34 +110,29 @@ public class ResCache : MonoBehaviour
 			{
 				if( !PoolManager.Pools.ContainsKey( "Boss" ) )
 				{
-					PoolManager.Pools.Create( "Boss" );
-					DontDestroyOnLoad( PoolManager.Pools["Boss"].gameObject );
+					DontDestroyOnLoad( PoolManager.Pools.Create( "Boss" ).gameObject );
 					yield return null;
-
-					PrefabPool pp = new PrefabPool( go.transform );
-					pp.preloadAmount = 0;
-					pp.limitInstances = false;
-					pp.cullDespawned = true;
-					pp.cullAbove = 0;
-					pp.cullDelay = 0;
-					pp.cullMaxPerPass = 5;
-					PoolManager.Pools["Boss"].CreatePrefabPool( pp );
+					AddPrefabPool( "Boss", go, 0, 0 );
 				}
 			}
 			else
 			{
-				PrefabPool pp = new PrefabPool( go.transform );
-				pp.preloadAmount = 0;
-				pp.limitInstances = false;
-				pp.cullDespawned = true;
-				pp.cullAbove = 5;
-				pp.cullDelay = (int)(interval * 2);
-				pp.cullMaxPerPass = 5;
-				PoolManager.Pools["Monster"].CreatePrefabPool( pp );
+				AddPrefabPool( "Monster", go, 5, (int)(interval * 2) );
 			}
 			yield return null;
 		}
-		idList.Clear();
+	}
+
+	private void AddPrefabPool( string pool, GameObject go, int cullAbove, int cullDelay )
+	{
+		PrefabPool pp = new PrefabPool( go.transform );
+		pp.preloadAmount = 0;
+		pp.limitInstances = false;
+		pp.cullDespawned = true;
+		pp.cullAbove = cullAbove;
+		pp.cullDelay = cullDelay;
+		pp.cullMaxPerPass = 5;
+		PoolManager.Pools[pool].CreatePrefabPool( pp );
 	}
 
 	private string GetAssetNameById( int id )

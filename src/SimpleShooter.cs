@@ -51,19 +51,19 @@ public class SimpleShooter : MonoBehaviour {
 		get{ return PlayerManager.instance.movement; }
 	}
 
-	protected void Start(){
+	void Start(){
 		ShootButton.onShoot += Shoot;
 		ShootButton.onShootEnd += ShootEnd;
 		bulletCount = data.limitBullet;
 		PlayerManager.instance.SetWeaponSpeedOff(data.speedOff);
 	}
 
-	protected void OnDestroy(){
+	void OnDestroy(){
 		ShootButton.onShoot -= Shoot;
 		ShootButton.onShootEnd -= ShootEnd;
 	}
 
-	protected void Update(){
+	void Update(){
 		Aim(GameControl.instance.GetNearest(transform.position));
 	}
 
@@ -126,8 +126,7 @@ public class SimpleShooter : MonoBehaviour {
 			return;
 		}
 		reloading = true;
-		if(HeadTips.instance)
-			HeadTips.instance.Show();
+		HeadTips.instance.Show();
 		Invoke("Reload", data.reloadTime);
 	}
 

@@ -6,22 +6,14 @@ using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17 and 18, the battle: batches, moving, shooting, monsters, items, energy, bomb and rampage.
+// Jobs 17 and 18, the battle: batches, moving, shooting, monsters, items, energy, bomb, rampage, pause.
 public class BattleTests {
 
 	// A registered player (rifle at level 0, all stages open) goes from the menu into stage n.
 	static Play Battle(int n, params (string, object)[] saved) {
-		Play play = Play.Registered(saved.Prepend(("chapterData", new string('3', 60))).ToArray());
-		UnityEngine.Random.seed = n;
-		play.Run("wait 2", "tap button_model2", "wait 3", "tap Stage_" + n, "wait 1", "tap Button_startGame", "wait 2");
+		Play play = Play.ToStage(n, saved.Prepend(("chapterData", new string('3', 60))).ToArray());
+		play.Run("wait 2");
 		return play;
-	}
-
-	static void Until(Play play, Func<bool> done, string step = "wait 0.04") {
-		for (int i = 0; !done(); i++) {
-			Assert.True(i < 3000, "timed out");
-			play.Run(step);
-		}
 	}
 
 	static string F(string format, params object[] a) => string.Format(CultureInfo.InvariantCulture, format, a);
@@ -58,7 +50,7 @@ public class BattleTests {
 	public void AStagePlaysThroughWithJoystickAndShootButton() {
 		Play play = Battle(1);
 		Assert.Equal("bg1", MediaPlayer.instance.musicPlayer.clip.name);
-		Until(play, () => Monsters.Length > 0); // at the spawn points, with their effect
+		play.Until(() => Monsters.Length > 0); // at the spawn points, with their effect
 		Vector3 at = Monsters[0].transform.position;
 		Assert.Contains(at, Game.spawnPoints.Select(t => t.position));
 		Assert.Contains(F("AppearFx001 active tk2d=AppearFx at ({0:0.0}, {1:0.0}", at.x, at.y), play.Run("show AppearFx001"));
@@ -71,26 +63,26 @@ public class BattleTests {
 		play.Run("joystick end", "wait 1");
 		Assert.Equal(x, Hero.transform.position.x);
 
-		Until(play, () => Bar < 1); // a goblin comes and bites
+		play.Until(() => Bar < 1); // a goblin comes and bites
 		play.Run("wait 0.2");
 		Assert.True(Game.warning.sprite.alpha > 0);
 
 		play.Run("press ShootButton"); // 20 rounds at 2 a second, 2 s to reload
 		float start = Time.time;
-		Until(play, () => HeadTips.instance.label.enabled);
+		play.Until(() => HeadTips.instance.label.enabled);
 		Assert.InRange(Time.time - start, 9.5f, 10.2f); // a frame's wait may follow a shot
-		Until(play, () => Game.rControl.gameObject.activeSelf, "wait 1");
+		play.Until(() => Game.rControl.gameObject.activeSelf, "wait 1");
 		Assert.Contains("label=\"7\"", play.Run("show Label_kill"));
 	}
 
 	[Fact]
-	public void QuickSlotsActOnceEachAFullEnergyBarOffersBombAndRampage() {
+	public void QuickSlotsActOnceEachAFullEnergyBarOffersBombAndRampagePauseStopsTime() {
 		Play play = Battle(2, ("level", 10), ("addition_1", 2), ("intensify_1", 7), ("pops_kuang1", 1), ("pops_1", 1),
 			("pops_kuang2", 2), ("pops_2", 1), ("pops_kuang3", 5), ("pops_5", 1), ("pops_kuang4", 8), ("pops_8", 1));
-		Until(play, () => Bar < 1);
+		play.Until(() => Bar < 1);
 		Assert.Contains("使用：医疗包", play.Run("tap Item1", "show Label_tips"));
 		Assert.Equal((1f, 0), (Bar, Play.Pref("pops_1")));
-		Until(play, () => Bar < 1);
+		play.Until(() => Bar < 1);
 		Assert.Contains("label=\"0\"", play.Run("tap Item1", "show Item1/Label_count")); // none left
 		Assert.True(Bar < 1);
 
@@ -110,9 +102,9 @@ public class BattleTests {
 		play.Run("release ShootButton", "tap EnergyBar"); // not full: no bomb
 		Assert.Contains("Panel_bomb inactive", play.Run("show Panel_bomb"));
 		play.Run("press ShootButton");
-		Until(play, () => energy.slider.value == 1);
+		play.Until(() => energy.slider.value == 1);
 		play.Run("release ShootButton");
-		Until(play, () => Monsters.Length > 1);
+		play.Until(() => Monsters.Length > 1);
 		float now = Time.time; // the prompt pauses the battle
 		Assert.Contains("Panel_bomb active", play.Run("tap EnergyBar", "wait 2", "show Panel_bomb"));
 		Assert.InRange(Time.time - now, 0, 0.04f);
@@ -125,9 +117,14 @@ public class BattleTests {
 		Assert.Contains("进入暴走模式", play.Run("wait 1", "show Label_batch"));
 		Assert.Equal(now, Time.time);
 		Assert.Equal((true, 6.5f), (Hero.rampage, Speed)); // plus half the base speed
-		Until(play, () => !Hero.rampage); // for GameData's 3 s
+		play.Until(() => !Hero.rampage); // for GameData's 3 s
 		Assert.InRange(Time.time - now, 2.95f, 3.05f);
 		Assert.Equal((4f, 0f), (Speed, energy.slider.value));
+
+		play.Run("tap Button_pause", "wait 1");
+		Assert.True(play.Shows("Panel_pause") && Time.timeScale == 0);
+		play.Run("tap Button_resume");
+		Assert.Equal((false, 1f), (play.Shows("Panel_pause"), Time.timeScale));
 	}
 
 	[Fact]
@@ -136,18 +133,18 @@ public class BattleTests {
 		Game.StopGame();
 		int life = Life;
 		Monster bomb = Spawn("Skeleton_Bomb", 20, 0);
-		Until(play, () => !bomb.gameObject.activeSelf);
+		play.Until(() => !bomb.gameObject.activeSelf);
 		Assert.Equal(life - bomb.ATK, Life);
 		Assert.Contains("ExplodeBulletFx", play.Run("list FX"));
 
 		Monster spider = Spawn("Spider", 0, 25); // keeps 12 away and spits venom
-		Until(play, () => Life < life - bomb.ATK);
+		play.Until(() => Life < life - bomb.ATK);
 		Assert.Equal(12, Vector3.Distance(spider.transform.position, Hero.transform.position), 0);
 		Assert.Contains("ToxicFx", play.Run("list Fx"));
 		spider.health.GetDamage(100000);
 
 		Monster rock = Spawn("Rock", 0, -25);
-		Until(play, () => play.Run("list Bullet").Contains("Bullet_Rock001 active"));
+		play.Until(() => play.Run("list Bullet").Contains("Bullet_Rock001 active"));
 		rock.health.GetDamage(100000); // breaks into three small ones
 		Assert.Equal(3, Monsters.Count(m => Vector3.Distance(m.transform.position, rock.transform.position) < 3.1f));
 
@@ -229,7 +226,7 @@ public class BattleTests {
 		Vector3[] points = Game.spawnPoints.Select(t => t.position).ToArray();
 		var seen = new List<Monster>();
 		int most = 0;
-		Until(play, () => {
+		play.Until(() => {
 			Vector3[] fresh = Monsters.Except(seen).Select(m => m.transform.position).ToArray();
 			Assert.Equal(fresh.Length, fresh.Intersect(points).Count());
 			most = Math.Max(most, fresh.Length);
@@ -248,7 +245,7 @@ public class BattleTests {
 	public void PickupsActWhenTouchedOneTimeGunLastsAMagazine() {
 		Play play = Battle(1);
 		UnityEngine.Random.seed = 4; // a medical kit at (11, -2) after 15 s
-		Until(play, () => Bar < 1 && play.Run("show Item001").Contains("Item001 active"));
+		play.Until(() => Bar < 1 && play.Shows("Item001"));
 		Walk(play, 11, -2);
 		Assert.Contains("Item001 inactive", play.Run("show Item001"));
 		Assert.Equal(1, Bar);
@@ -259,7 +256,7 @@ public class BattleTests {
 		Assert.Equal("Gun_5(Clone)", Gun);
 		float start = Time.time;
 		play.Run("press ShootButton");
-		Until(play, () => Gun == "Gun_1(Clone)");
+		play.Until(() => Gun == "Gun_1(Clone)");
 		Assert.InRange(Time.time - start, 14, 15.5f);
 		Assert.False(GunSelector.instance.oneTime);
 	}

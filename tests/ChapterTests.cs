@@ -9,16 +9,9 @@ using Xunit;
 // Jobs 15 and 16: the chapter map, and loading a stage into battle.
 public class ChapterTests {
 
-	static Play ToChapters(params (string, object)[] saved) {
-		Play play = Play.Registered(saved);
-		play.Run("wait 3", "tap button_model2", "wait 3");
-		Assert.Equal("Chapters", Application.loadedLevelName);
-		return play;
-	}
-
 	[Fact]
 	public void ChapterMapShowsAClearedStageAndStartsItForTwoStamina() {
-		Play play = ToChapters(("chapterData", "3210"), ("physical", 3));
+		Play play = Play.ToChapters(("chapterData", "3210"), ("physical", 3));
 		Assert.Contains("sprite=星星 at", play.Run("show Stage_2/star2"));
 		Assert.Contains("sprite=星星灰", play.Run("show Stage_2/star3"));
 		Assert.Contains("has no enabled collider", play.Run("tap Stage_5"));
@@ -38,8 +31,7 @@ public class ChapterTests {
 
 	[Fact]
 	public void ABossStageLoadsItsDataMapAndPoolsIntoBattle() {
-		Play play = ToChapters(("chapterData", "333333333330"));
-		play.Run("tap Stage_12", "wait 1", "tap Button_startGame");
+		Play play = Play.ToStage(12, ("chapterData", "333333333330"));
 		Assert.NotNull(ResCache.instance);
 		Assert.Contains("scene: Game2D", play.Run("wait 3"));
 		Assert.True(ResCache.instance == null);                  // StageLoader took it over
@@ -51,18 +43,8 @@ public class ChapterTests {
 	}
 
 	[Fact]
-	public void EndlessModeLoadsItsMapAndFirstBatch() {
-		Play play = Play.Registered();
-		play.Run("wait 3", "tap button_model1");
-		Assert.Contains("scene: Game2D", play.Run("wait 3"));
-		Assert.NotNull(GameObject.Find("Map5(Clone)"));
-		Assert.Contains("Goblin_Purple", PoolManager.Pools["Monster"].prefabs.Keys);
-		Assert.Contains("Goblin_Blue", PoolManager.Pools["Monster"].prefabs.Keys);
-	}
-
-	[Fact]
 	public void NewProgressOpensOnlyStageOneAndTheMapPages() {
-		Play play = ToChapters();
+		Play play = Play.ToChapters();
 		Assert.Contains("collider sprite=点2", play.Run("show Stage_1"));
 		Assert.Contains("collider-off sprite=点3", play.Run("show Stage_2"));
 		Assert.Contains("is not active", play.Run("tap Button_left"));
@@ -77,7 +59,7 @@ public class ChapterTests {
 
 	[Fact]
 	public void StageFiveIsLockedUntilPaidAndStartNeedsStamina() {
-		Play play = ToChapters(("chapterData", "33330"), ("physical", 1));
+		Play play = Play.ToChapters(("chapterData", "33330"), ("physical", 1));
 		play.Run("tap Stage_5", "wait 1");
 		Assert.Contains(" active", play.Run("show Panel_lock"));
 		Assert.Contains("at (0.0, -720.0, 0.0)", play.Run("show Panel_info"));

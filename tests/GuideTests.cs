@@ -5,22 +5,14 @@ using Xunit;
 // reward after the first battle (guide 2), and none once they are done (guide 1).
 public class GuideTests {
 
-	static bool Shows(Play play, string name) => play.Run("show " + name).Contains(name + " active");
-
 	// The step's overlay is on and holds the button it highlights.
 	static void Highlights(Play play, string step, string button) =>
 		Assert.Contains("/" + step + "/" + button + " active", play.Run("list " + step));
 
-	static Play ToChapters() {
-		Play play = Play.Registered(("guide", 0));
-		play.Run("wait 3", "tap button_model2", "wait 3");
-		return play;
-	}
-
 	[Fact]
 	public void TheMenuTutorialLeadsThroughTheBagToTheChapterMap() {
-		Play play = Play.Registered(("guide", 0));
-		play.Run("wait 3", "tap step_0");
+		Play play = Play.ToMain(("guide", 0));
+		play.Run("tap step_0");
 		(string, string, string)[] tour = {
 			("step_1", "Button_bag", "wait 1.5"), ("step_2", "weapon_item_buttons0", ""), ("step_3", "weapon_button_leftbottom", ""),
 			("step_4", "weapon_button_upgrade", "wait 1.5"), ("step_5", "Button_pops", "wait 1"), ("step_6", "pops_button_buy0", ""),
@@ -37,37 +29,31 @@ public class GuideTests {
 	}
 
 	[Fact]
-	public void TheChapterMapTutorialHighlightsStage1ThenStart() {
-		Play play = ToChapters();
+	public void TheMapAndBattleTutorialsLeadThroughStage1ToTheStarterReward() {
+		Play play = Play.ToChapters(("guide", 0));
+		UnityEngine.Random.seed = 1;
 		Highlights(play, "step_5", "Stage_1");
 		Assert.Contains("no enabled collider", play.Run("tap Stage_2")); // locked: the step stays
-		Assert.False(Shows(play, "step_6"));
+		Assert.False(play.Shows("step_6"));
 		play.Run("tap Stage_1", "wait 1");
-		Assert.False(Shows(play, "step_5"));
+		Assert.False(play.Shows("step_5"));
 		Highlights(play, "step_6", "Button_startGame");
 		play.Run("tap Button_startGame", "wait 4");
 		Assert.Equal("Game2D", Application.loadedLevelName);
-	}
-
-	[Fact]
-	public void TheFirstBattleWaitsOnItsTutorialAndItsWinLeadsToTheStarterReward() {
-		Play play = ToChapters();
-		UnityEngine.Random.seed = 1;
-		play.Run("tap Stage_1", "wait 1", "tap Button_startGame", "wait 4");
 		Highlights(play, "Step1", "Joystick");
 		float time = Time.time;
 		play.Run("tap EnergyBar", "wait 2");                           // empty bar: the game still waits
 		Assert.Equal(time, Time.time);
-		Assert.False(Shows(play, "Step2") || Shows(play, "Panel_bomb"));
+		Assert.False(play.Shows("Step2") || play.Shows("Panel_bomb"));
 		play.Run("tap Step1");
 		Highlights(play, "Step2", "EnergyBar");
 		Assert.Contains("slider=1", play.Run("show EnergyBar"));
 		play.Run("tap EnergyBar", "tap Button_bombYes");
 		Assert.Equal(2, Play.Pref("guide"));
-		Assert.False(Shows(play, "NewGuide") || Shows(play, "Panel_bomb"));
+		Assert.False(play.Shows("NewGuide") || play.Shows("Panel_bomb"));
 
 		play.Run("press ShootButton");
-		for (int i = 0; !Shows(play, "Panel_result"); i++) {
+		for (int i = 0; !play.Shows("Panel_result"); i++) {
 			Assert.True(i < 300, "no win");
 			play.Run("wait 1");
 		}
@@ -75,21 +61,21 @@ public class GuideTests {
 		Highlights(play, "Step3", "Button_back");
 		play.Run("tap Button_back", "wait 3");
 		int gold = Play.Pref("gold"), jewel = Play.Pref("jewel");
-		Assert.True(Shows(play, "step_12") && !Shows(play, "step_0"));
+		Assert.True(play.Shows("step_12") && !play.Shows("step_0"));
 		play.Run("tap step_12", "wait 1");
 		Assert.Equal((gold + 1000, jewel + 50), (Play.Pref("gold"), Play.Pref("jewel")));
 		Assert.Contains("label=\"" + (gold + 1000) + "\"", play.Run("show label_gold"));
 		Assert.Contains("label=\"" + (jewel + 50) + "\"", play.Run("show label_jewel"));
 		play.Run("tap guide_shop", "wait 1");
 		Assert.Equal(1, Play.Pref("guide"));
-		Assert.False(Shows(play, "Guide"));
+		Assert.False(play.Shows("Guide"));
 		Assert.Contains("Panel_jewel+gold active at (0.0, 0.0", play.Run("show Panel_jewel+gold"));
 	}
 
 	[Fact]
 	public void AFinishedTutorialShowsNeitherInTheMenuNorOnTheMap() {
-		Play play = Play.Registered();
-		Assert.DoesNotContain("Guide", play.Run("wait 3", "list UI Root"));
+		Play play = Play.ToMain();
+		Assert.DoesNotContain("Guide", play.Run("list UI Root"));
 		Assert.DoesNotContain("Guide2", play.Run("tap button_model2", "wait 3", "list UI Root"));
 		Assert.Contains("Stages/Stage_1 active", play.Run("show Stage_1"));
 	}

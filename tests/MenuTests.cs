@@ -2,23 +2,18 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
 // Jobs 2, 3, 4, 11, 12, 13: the main menu, its mode buttons, character sheet, tabs, gift packs, notices.
 public class MenuTests {
 
-	static Play Main(params (string, object)[] saved) {
-		Play play = Play.Registered(saved);
-		Assert.Contains("scene: Main", play.Run("wait 2"));
-		return play;
-	}
-
 	static string Look() => WWW.UnEscapeURL(PlayerPrefs.GetString("role_sprite"));
 
 	[Fact]
 	public void MainMenuShowsThePlayerAndSwitchesLookSoundAndExit() {
-		Play play = Main(("level", 3), ("exp", 40), ("avatar", 1), ("role_sprite", WWW.EscapeURL("女1")), ("gold", 900));
+		Play play = Play.ToMain(("level", 3), ("exp", 40), ("avatar", 1), ("role_sprite", WWW.EscapeURL("女1")), ("gold", 900));
 		string shown = play.Run("show label_level", "show label_gold", "show sprite_head_main", "show slider_lv", "show sprite_person");
 		foreach (string s in new[] { "label=\"3\"", "label=\"900\"", "sprite=女头像", "slider=0.25", "sprite=女1" }) Assert.Contains(s, shown);
 		Assert.Contains("alpha=", play.Run("wait 0.5", "show button_gift"));       // the gift button pulses
@@ -43,7 +38,7 @@ public class MenuTests {
 
 	[Fact]
 	public void LookCyclesWithinTheSavedGender() {
-		Play play = Main(("role_sprite", WWW.EscapeURL("男3")));
+		Play play = Play.ToMain(("role_sprite", WWW.EscapeURL("男3")));
 		play.Run("tap button_person");
 		Assert.Equal("男1", Look());
 		play.Run("pref role_sprite \"%e5%a5%b32\"", "tap button_person");    // a girl's look on a boy: left as it is
@@ -51,22 +46,23 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void EndlessModeTakesFourSavedStaminaAfterRegisteringAndChapterMapOpens() {
+	public void EndlessModeTakesFourSavedStaminaAndLoadsItsFirstBatchAndTheChapterMapOpens() {
 		Play play = new Play();
 		play.Run("wait 2", "type Input_nickname Hero", "tap Button_ok", "wait 2");
 		Assert.Contains("scene: Loading", play.Run("tap button_model1"));
 		Assert.Equal(46, Play.Pref("physical"));
 		Assert.Equal(5, PlayerData.instance.chapter_index);
 		Assert.Contains("scene: Game2D", play.Run("wait 5"));
+		Assert.NotNull(GameObject.Find("Map5(Clone)"));                         // the endless map and first batch
+		Assert.Contains("Goblin_Purple", PoolManager.Pools["Monster"].prefabs.Keys);
+		Assert.Contains("Goblin_Blue", PoolManager.Pools["Monster"].prefabs.Keys);
 
-		play = Main();
-		play.Run("tap button_model2");
-		Assert.Contains("scene: Chapters", play.Run("wait 4"));
+		Play.ToChapters();                                                      // asserts the map is reached
 	}
 
 	[Fact]
 	public void TooLittleStaminaShowsThePromptAndStays() {
-		Play play = Main(("physical", 3));
+		Play play = Play.ToMain(("physical", 3));
 		Assert.Contains("体力不足", play.Run("tap button_model1", "show prompt_lanel"));
 		Assert.Equal(3, Play.Pref("physical"));
 		Assert.Contains("inactive", play.Run("wait 3.1", "show panel_prompt"));
@@ -75,7 +71,7 @@ public class MenuTests {
 
 	[Fact]
 	public void CharacterSheetShowsHpAndTheEquippedWeapon() {
-		Play play = Main(("level", 5), ("addition_1", 1), ("weapon_equip", 2), ("weapon_2", 5));
+		Play play = Play.ToMain(("level", 5), ("addition_1", 1), ("weapon_equip", 2), ("weapon_2", 5));
 		string sheet = play.Run("tap Button_characters", "list panel_characters");
 		foreach (string s in new[] { "label_hp active label=\"240\"", "label_atn active label=\"18\"", "label_attack_s active label=\"1hit/s\"",
 			"label_harm_s active label=\"18\"", "label_spd active label=\"10.2\"" }) Assert.Contains(s, sheet);
@@ -83,7 +79,7 @@ public class MenuTests {
 
 	[Fact]
 	public void GiftPackUnpaidFailsAndPaidIsSaved() {
-		Play play = Main();
+		Play play = Play.ToMain();
 		play.Run("tap button_gift");
 		string shown = play.Run("tap button_gift3", "list panel_gift");
 		foreach (string s in new[] { "至尊无双包", "180宝石、10000金币", "价格: 15 RMB", "sprite=lph3" }) Assert.Contains(s, shown);
@@ -134,7 +130,7 @@ public class MenuTests {
 
 	[Fact]
 	public void BagAndFriendTabsAndFriendDeleteMode() {
-		Play play = Main();
+		Play play = Play.ToMain();
 		Assert.Contains("Button_weapon active collider sprite=好友申请_顶栏有色", play.Run("tap Button_bag", "list panel_bag"));
 		string bag = play.Run("tap Button_pops", "list panel_bag");
 		Assert.Contains("Button_pops active collider sprite=好友申请_顶栏有色", bag);

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -10,20 +9,10 @@ public class ResultTests {
 
 	// A registered player with a level 10 rifle goes from the menu into stage n and holds fire.
 	static Play Stage(int n, params (string, object)[] saved) {
-		Play play = Play.Registered(saved.Prepend(("weapon_1", 10)).ToArray());
-		UnityEngine.Random.seed = n;
-		play.Run("wait 3", "tap button_model2", "wait 3", "tap Stage_" + n, "wait 1", "tap Button_startGame", "wait 4", "press ShootButton");
+		Play play = Play.ToStage(n, saved.Prepend(("weapon_1", 10)).ToArray());
+		play.Run("wait 4", "press ShootButton");
 		return play;
 	}
-
-	static void Until(Play play, Func<bool> done, string step = "wait 1") {
-		for (int i = 0; !done(); i++) {
-			Assert.True(i < 3000, "timed out");
-			play.Run(step);
-		}
-	}
-
-	static bool Shows(Play play, string name) => play.Run("show " + name).Contains(name + " active");
 
 	static string Label(Play play, string name) => Regex.Match(play.Run("show " + name), "label=\"(.*?)\"").Groups[1].Value;
 
@@ -43,7 +32,7 @@ public class ResultTests {
 	[Fact]
 	public void WinningStage4ShowsAndSavesTheResultsThenTheNextStageIsPaid() {
 		Play play = Stage(4, ("chapterData", "3330"), ("level", 4), ("addition_1", 3));
-		Until(play, () => Shows(play, "Panel_result"));
+		play.Until(() => play.Shows("Panel_result"), "wait 1");
 		Assert.Contains("Fireworks", play.Run("wait 0.5", "list Panel_result"));
 		play.Run("wait 3");
 		ResultControl result = GameControl.instance.rControl;
@@ -60,7 +49,7 @@ public class ResultTests {
 
 		play.Run("tap Button_next");                                    // stage 5 is paid for: unpaid, the lock stays
 		Assert.Contains("unpaid", play.Run("tap Button_unlock"));
-		Assert.True(Shows(play, "Panel_lock") && Application.loadedLevelName == "Game2D");
+		Assert.True(play.Shows("Panel_lock") && Application.loadedLevelName == "Game2D");
 		BillingService.PayForTests = true;
 		try {
 			play.Run("tap Button_unlock", "wait 4");
@@ -79,9 +68,9 @@ public class ResultTests {
 		Assert.Equal(0f, Time.timeScale);
 		Health hero = PlayerManager.instance.health;
 		play.Run("tap Button_revive", "wait 2");
-		Assert.False(Shows(play, "Panel_revive"));
+		Assert.False(play.Shows("Panel_revive"));
 		Assert.Equal((10, 1f, hero.maxHP), (Play.Pref("jewel"), Time.timeScale, hero.HP));
-		Assert.True(Shows(play, "ShootButton"));
+		Assert.True(play.Shows("ShootButton"));
 
 		play.Run("wait 5");
 		Die(play);
@@ -91,19 +80,19 @@ public class ResultTests {
 		Assert.Contains("sprite=闯关失败", play.Run("show Sprite_title"));
 		Assert.Equal(("0", "0"), (Label(play, "Panel_result/Label_gold"), Label(play, "Label_exp")));
 		Assert.False(GameControl.instance.rControl.resultlabels[4].enabled);
-		Assert.False(Shows(play, "Button_next"));
+		Assert.False(play.Shows("Button_next"));
 		Assert.Equal(("3330", 5000, 10, 0), (PlayerPrefs.GetString("chapterData"), Play.Pref("gold"), Play.Pref("jewel"), Play.Pref("level")));
 	}
 
 	[Fact]
 	public void EndlessRoundsRepeatHarderAndGivingUpPaysByTime() {
-		Play play = Play.Registered(("weapon_1", 15), ("addition_1", 10), ("level", 30));
+		Play play = Play.Registered(("weapon_1", 15), ("addition_1", 10), ("level", 30), ("addition_2", 1), ("addition_3", 1), ("addition_3time", 1));
 		UnityEngine.Random.seed = 21;
 		play.Run("wait 3", "tap button_model1", "wait 4", "press ShootButton");
 		Assert.Equal(46, Play.Pref("physical"));
 		int rounds = 0, told = 0, k1 = 0;
 		bool telling = false;
-		Until(play, () => {
+		play.Until(() => {
 			bool now = play.Run("show Label_batch").Contains(" active label=\"一大波怪物即将来袭");
 			told += now && !telling ? 1 : 0;
 			telling = now;
@@ -113,20 +102,22 @@ public class ResultTests {
 		Assert.True(k1 == 1 && GameData.instance.k1 > 1);               // round 2 ends after 3 minutes: more monsters
 		Assert.True(told >= 7, "batches announced: " + told);
 
-		Until(play, () => Time.timeScale == 1 && !BatchTips.instance.isShow, "wait 0.1");
+		play.Until(() => Time.timeScale == 1 && !BatchTips.instance.isShow, "wait 0.1");
 		Die(play);
 		play.Run("tap Button_giveup", "wait 3");
 		int t = int.Parse(Label(play, "Label_time")), exp = 1 + 2 * t + t / 3 * (t / 3) / 10;
 		int gold = DataManager.instance.gold + 1 + 2 * t + t / 3 * (t / 3) / 20;
 		Assert.Equal((exp.ToString(), gold.ToString()), (Label(play, "Label_exp"), Label(play, "Panel_result/Label_gold")));
-		Assert.Equal(5000 + gold, Play.Pref("gold"));
+		Assert.Equal(5000 + gold + gold / 2, Play.Pref("gold"));             // the gold boost's last battle
+		Assert.Equal("", Label(play, "Label_expBonus"));                     // an experience boost with none left
 		Assert.Equal(Rise(30, exp), (Play.Pref("level"), Play.Pref("exp")));
-		Assert.True(Shows(play, "Button_back") && !Shows(play, "Button_next"));
+		Assert.Equal((0, 0), (Play.Pref("addition_2time"), Play.Pref("addition_3time")));
+		Assert.True(play.Shows("Button_back") && !play.Shows("Button_next"));
 	}
 
 	// Wins the battle under way with the hero cut to pct% of his health as the results come up.
 	static string WinAt(Play play, int pct) {
-		Until(play, () => Shows(play, "Panel_result"), "wait 0.1");
+		play.Until(() => play.Shows("Panel_result"), "wait 0.1");
 		Health hero = PlayerManager.instance.health;
 		hero.GetDamegeWithoutBlood(hero.HP - hero.maxHP * pct / 100);
 		play.Run("wait 3");
@@ -147,24 +138,12 @@ public class ResultTests {
 	[Fact]
 	public void BoostsAddHalfWhileTheyHaveBattlesLeft() {
 		Play play = Stage(1, ("addition_2", 1), ("addition_2time", 1), ("addition_3", 1), ("addition_3time", 2));
-		Until(play, () => Shows(play, "Panel_result"));
+		play.Until(() => play.Shows("Panel_result"), "wait 1");
 		play.Run("wait 3");
 		int gold = DataManager.instance.gold + 150;                   // picked up and the stage's
 		Assert.Equal(5000 + gold + gold / 2, Play.Pref("gold"));
 		Assert.Equal(("(+" + gold / 2 + ")", "(+60)"), (Label(play, "Label_goldBonus"), Label(play, "Label_expBonus")));
 		Assert.Equal((2, 0 + 60), (Play.Pref("level"), Play.Pref("exp")));   // 120 on the bar, half again saved
 		Assert.Equal((0, 1), (Play.Pref("addition_2time"), Play.Pref("addition_3time")));
-		int saved = Play.Pref("gold");
-
-		play.Run("tap Button_back", "wait 4", "tap button_model1", "wait 8");   // endless: the gold boost only
-		Until(play, () => Time.timeScale == 1 && !BatchTips.instance.isShow, "wait 0.1");
-		Die(play);
-		play.Run("tap Button_giveup", "wait 3");
-		int t = int.Parse(Label(play, "Label_time")), exp = 1 + 2 * t + t / 3 * (t / 3) / 10;
-		gold = DataManager.instance.gold + 1 + 2 * t + t / 3 * (t / 3) / 20;
-		Assert.Equal((exp.ToString(), ""), (Label(play, "Label_exp"), Label(play, "Label_expBonus")));
-		Assert.Equal(saved + gold + gold / 2, Play.Pref("gold"));
-		Assert.Equal(Rise(2, 60 + exp), (Play.Pref("level"), Play.Pref("exp")));
-		Assert.Equal((0, 0), (Play.Pref("addition_2time"), Play.Pref("addition_3time")));
 	}
 }

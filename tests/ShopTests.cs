@@ -5,12 +5,10 @@ using Xunit;
 public class ShopTests {
 
 	static Play Open(string tab, params (string, object)[] saved) {
-		Play play = Play.Registered(saved);
-		play.Run("wait 3", "tap Button_bag", "tap " + tab);
+		Play play = Play.ToBag(saved);
+		play.Run("tap " + tab);
 		return play;
 	}
-
-	static bool On(Play play, string name) => play.Run("show " + name).Contains(" active");
 
 	static bool ShopOpen() => GameObject.Find("Panel_jewel+gold").transform.localPosition.y == 0;
 
@@ -33,9 +31,9 @@ public class ShopTests {
 		Assert.Contains("label=\"装备\"", play.Run("show pops_label_button_equip2"));
 
 		play.Run("press pops_item_button2", "wait 0.5");
-		Assert.False(On(play, "pops_drag_item2"));
+		Assert.False(play.Shows("pops_drag_item2"));
 		play.Run("wait 0.6", "release pops_item_button2");                     // a one-second press: the drag copy
-		Assert.True(On(play, "pops_drag_item2"));
+		Assert.True(play.Shows("pops_drag_item2"));
 		play.Run("drag pops_drag_item2 pops_container0");
 		Assert.Equal(3, Play.Pref("pops_kuang1"));
 		Assert.Contains("已装备", play.Run("show pops_label_button_equip2"));
@@ -45,7 +43,7 @@ public class ShopTests {
 	[Fact]
 	public void SlotsOpenByLevelAndGoldIsChecked() {
 		Play play = Open("Button_pops", ("level", 4), ("pops_1", 1), ("gold", 3500));
-		Assert.False(On(play, "Anchor_kuang01"));
+		Assert.False(play.Shows("Anchor_kuang01"));
 		play.Run("tap pops_button_equip0");                                    // no slot open: nothing saved
 		Assert.Equal(0, Play.Pref("pops_kuang1"));
 		play.Run("tap pops_button_buy0", "tap pops_button_add", "tap pops_button_makesure", "wait 0.1");
@@ -54,8 +52,8 @@ public class ShopTests {
 		Assert.Equal(1, Play.Pref("pops_1"));
 
 		play = Open("Button_pops", ("level", 10), ("pops_1", 1), ("pops_2", 1), ("pops_3", 1), ("pops_kuang1", 2));
-		Assert.True(On(play, "Anchor_kuang02"));
-		Assert.False(On(play, "Anchor_kuang03"));
+		Assert.True(play.Shows("Anchor_kuang02"));
+		Assert.False(play.Shows("Anchor_kuang03"));
 		Assert.Contains("pops_itemPrefab1(Clone)", play.Run("list pops_container0"));  // the saved slot
 		play.Run("tap pops_container0");
 		Assert.Equal(0, Play.Pref("pops_kuang1"));
@@ -64,7 +62,7 @@ public class ShopTests {
 		Assert.Equal(3, Play.Pref("pops_kuang2"));                             // the last open slot is replaced
 
 		play = Open("Button_pops", ("level", 20));
-		Assert.True(On(play, "Anchor_kuang04"));
+		Assert.True(play.Shows("Anchor_kuang04"));
 	}
 
 	[Fact]
@@ -78,9 +76,9 @@ public class ShopTests {
 		Assert.Equal(1, Play.Pref("intensify_2"));
 		Assert.Contains("持续5秒", play.Run("show label_intensify_2"));
 		Assert.Contains("sprite=星星", play.Run("show button_intensify2/star1"));
-		Assert.True(On(play, "panel_SpriteAnimator01"));
+		Assert.True(play.Shows("panel_SpriteAnimator01"));
 		play.Run("wait 1.5");
-		Assert.True(On(play, "panel_SpriteAnimator02"));
+		Assert.True(play.Shows("panel_SpriteAnimator02"));
 		play.Run("wait 2.1");
 		Assert.Contains("强化成功!", play.Run("show label_makesure"));
 

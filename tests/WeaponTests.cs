@@ -7,15 +7,9 @@ public class WeaponTests {
 
 	static string Ago(double seconds) => DateTime.Now.AddSeconds(-seconds).ToString();  // as Timepiece saves it
 
-	static Play Open(params (string, object)[] saved) {
-		Play play = Play.Registered(saved);
-		play.Run("wait 3", "tap Button_bag");
-		return play;
-	}
-
 	[Fact]
 	public void LockedWeaponIsUnlockedBoughtAndEquipped() {
-		Play play = Open(("jewel", 30), ("gold", 12000));
+		Play play = Play.ToBag(("jewel", 30), ("gold", 12000));
 		play.Run("tap weapon_buttons1");
 		Assert.Contains("label=\"20\"", play.Run("show weapon_label_makesure6"));
 		play.Run("tap weapon_button_unclok");
@@ -45,7 +39,7 @@ public class WeaponTests {
 
 	[Fact]
 	public void UpgradeIsPaidCountsDownAndEndsFromTheSavedStart() {
-		Play play = Open();
+		Play play = Play.ToBag();
 		play.Run("tap weapon_item_buttons0", "tap weapon_button_leftbottom");
 		Assert.Contains("label=\"1000\"", play.Run("show weapon_label_makesure6"));
 		Assert.Contains("label=\"5\"", play.Run("show weapon_label_makesure8"));
@@ -70,7 +64,7 @@ public class WeaponTests {
 
 	[Fact]
 	public void RanksSetLabelsFramesAndLevelGates() {
-		Play play = Open(("level", 20), ("weapon_1", 8), ("weapon_8", 20));
+		Play play = Play.ToBag(("level", 20), ("weapon_1", 8), ("weapon_8", 20));
 		Assert.Equal(-1, Play.Pref("weapon_2"));                               // LV5 and LV20 reached: for sale
 		Assert.Equal(-1, Play.Pref("weapon_4"));
 		Assert.Contains("五万金币购买", play.Run("show weapon_label_items3"));
@@ -91,7 +85,7 @@ public class WeaponTests {
 
 	[Fact]
 	public void ShortfallsChargeNothing() {
-		Play play = Open(("jewel", 60), ("gold", 3000), ("weapon_4", -1), ("weapon_6", -1));
+		Play play = Play.ToBag(("jewel", 60), ("gold", 3000), ("weapon_4", -1), ("weapon_6", -1));
 		play.Run("tap weapon_buttons5", "tap weapon_button_buy");              // 50 gems
 		Assert.Equal(0, Play.Pref("weapon_6"));
 		Assert.Equal(10, Play.Pref("jewel"));
@@ -109,7 +103,7 @@ public class WeaponTests {
 
 	[Fact]
 	public void UpgradeCostsFollowTheLevelAndGemsFinishAtOnce() {
-		Play play = Open(("weapon_2", 7), ("jewel", 50), ("material_2", 5), ("weapon_1", 3), ("gold", 9000));
+		Play play = Play.ToBag(("weapon_2", 7), ("jewel", 50), ("material_2", 5), ("weapon_1", 3), ("gold", 9000));
 		play.Run("tap weapon_item_buttons1", "tap weapon_button_leftbottom");
 		Assert.Contains("秘银", play.Run("show weapon_label_makesure4"));
 		Assert.Contains("label=\"/50\"", play.Run("show weapon_label_makesure7"));
@@ -139,7 +133,7 @@ public class WeaponTests {
 
 	[Fact]
 	public void SavedCountdownsResumeFromTheirStartTime() {
-		Play play = Open(("weapon_3", 0), ("Upgrading_3", 1), ("Upgrading_3_Actived", 1), ("Upgrading_3_NeedTime", "600"),
+		Play play = Play.ToBag(("weapon_3", 0), ("Upgrading_3", 1), ("Upgrading_3_Actived", 1), ("Upgrading_3_NeedTime", "600"),
 			("Upgrading_3_time", Ago(10)), ("weapon_2", 5), ("Upgrading_2", 1), ("Upgrading_2_Actived", 1),
 			("Upgrading_2_NeedTime", "60"), ("Upgrading_2_time", Ago(2 * 86400)), ("weapon_4", 0),
 			("Upgrading_4_NeedTime", "30"), ("Upgrading_4_time", Ago(60)));

@@ -25,15 +25,13 @@ public static class ChaptersScene {
 		GameObject root = Obj("UI Root");
 		GameObject panel = Obj("Panel_chapters", root);
 		GameObject stages = Obj("Stages", panel);
-		GameObject[] buttons = new GameObject[60];
-		for (int i = 0; i < 60; i++) {
+		GameObject[] buttons = Each(60, i => {
 			GameObject b = Button(stages, "Stage_" + (i + 1), "点3");
 			b.transform.localPosition = new Vector3(i / 12 * 600 + i % 4 * 140 - 210, 150 - i % 12 / 4 * 150, 0);
-			UISprite[] stars = new UISprite[3];
-			for (int j = 0; j < 3; j++) stars[j] = Sprite(b, "star" + (j + 1), "星星灰");
+			UISprite[] stars = Each(3, j => Sprite(b, "star" + (j + 1), "星星灰"));
 			Add<StageStar>(b, s => { s.stage_number = i + 1; s.sprite_star = stars; });
-			buttons[i] = b;
-		}
+			return b;
+		});
 		UIButton left = Button(panel, "Button_left", "左箭头", true).GetComponent<UIButton>();
 		UIButton right = Button(panel, "Button_right", "右箭头", true).GetComponent<UIButton>();
 		left.gameObject.SetActive(false);
@@ -47,13 +45,11 @@ public static class ChaptersScene {
 		Add<UIDragObject>(drag, d => d.target = stages.transform);
 		Add<FixedPos>(drag);
 
-		GameObject info = Obj("Panel_info", root, 0, -720);
-		UITweener infoTween = Tween<TweenPosition>(info, 0.4f, t => { t.from = new Vector3(0, -720, 0); t.to = Vector3.zero; });
+		GameObject info = Obj("Panel_info", root);
+		UITweener infoTween = Slide(info, 0.4f);
 		string[] infoNames = { "Label_chapterNo", "Label_stageNo", "Label_recommend", "Label_monsters", "Label_tip", "Label_loot" };
-		UILabel[] labels = new UILabel[infoNames.Length];
-		for (int i = 0; i < labels.Length; i++) labels[i] = Label(info, infoNames[i]);
-		UISprite[] infoStars = new UISprite[3];
-		for (int j = 0; j < 3; j++) infoStars[j] = Sprite(info, "Sprite_star" + (j + 1), "星星灰");
+		UILabel[] labels = Each(infoNames.Length, i => Label(info, infoNames[i]));
+		UISprite[] infoStars = Each(3, j => Sprite(info, "Sprite_star" + (j + 1), "星星灰"));
 		UISprite loot = Sprite(info, "Sprite_loot");
 		GameObject start = Button(info, "Button_startGame", "开始");
 		GameObject back2 = Button(info, "Button_back2", "关闭");

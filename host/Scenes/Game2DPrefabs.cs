@@ -135,10 +135,10 @@ public static class Game2DPrefabs {
 	// Damage numbers: up to four digits rising, then back to the pool.
 	static GameObject Numbers() {
 		return Prefab("Numbers", g => {
-			tk2dSprite[] digits = Enumerable.Range(0, 4).Select(i => Add<tk2dSprite>(Obj("Digit" + i, g, i * 0.6f - 0.9f), s => s.spriteName = "r0")).ToArray();
+			tk2dSprite[] digits = Each(4, i => Add<tk2dSprite>(Obj("Digit" + i, g, i * 0.6f - 0.9f), s => s.spriteName = "r0"));
 			TweenPosition tw = Tween<TweenPosition>(g, 0.6f);
 			Tk2dNumber number = Add<Tk2dNumber>(g, n => { n.sprites = digits; n.tw = tw; });
-			tw.onFinished.Add(new EventDelegate(number, "Hide"));
+			tw.onFinished.Add(new EventDelegate(number, "Hide"));   // by name: each copy calls its own
 		});
 	}
 
@@ -185,7 +185,7 @@ public static class Game2DPrefabs {
 	// (bullet) keeps its distance and shoots through MonsterShooter. Bosses are twice the size.
 	static GameObject Monster<T>(string name, int hp, int atk, float speed, float distance = 4, string bullet = null, bool boss = false) where T : Monster {
 		float k = boss ? 2 : 1;
-		return EngineHost.Prefab(name, m => {
+		return Prefab(name, m => {
 			m.tag = "Enemy";
 			BoxCollider2D body = Trigger(Obj("Body", m, 0, 1.25f * k), 2 * k, 2.5f * k);
 			DirAnimator walker = Walker(Obj("Sprite", m), name);

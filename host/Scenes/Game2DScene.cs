@@ -21,23 +21,14 @@ public static class Game2DScene {
 	}
 
 	// A tappable button with its caption as a child label.
-	static GameObject TextButton(GameObject parent, string name, string text, float x, float y) {
+	static GameObject TextButton(GameObject parent, string name, string text) {
 		GameObject b = Button(parent, name, "按钮");
-		b.transform.localPosition = new Vector3(x, y, 0);
 		Label(b, "Label", text);
 		return b;
 	}
 
-	static void OnClick(GameObject button, EventDelegate.Callback call) {
-		button.GetComponent<UIButton>().onClick.Add(new EventDelegate(call));
-	}
-
 	static void Build() {
-		GameObject cam = Obj("Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(0, 0, -10);
-		Add<Camera>(cam, c => c.orthographicSize = 10);
-		Add<CameraMove>(cam, c => { c.height = 0; c.distance = 10; c.smoothMove = 5; });
+		Add<CameraMove>(Obj("Main Camera"), c => { c.height = 0; c.distance = 10; c.smoothMove = 5; });
 
 		Pool("FX", Game2DPrefabs.Fx);
 		Pool("Bullet", Game2DPrefabs.Bullets);
@@ -61,14 +52,12 @@ public static class Game2DScene {
 		GameObject root = Obj("UI Root");
 
 		GameObject joystick = Sprite(root, "Joystick", "摇杆底").gameObject;
-		joystick.transform.localPosition = new Vector3(-480, -220, 0);
 		UISprite pointer = Sprite(joystick, "DirPointer", "方向");
 		pointer.enabled = false;
 		Add<DirPointer>(pointer.gameObject, d => d.sprite = pointer);
 		Add<TouchPoint>(Sprite(joystick, "TouchPoint", "摇杆").gameObject, t => t.radius = 60);
 
 		GameObject shoot = Button(root, "ShootButton", "射击");
-		shoot.transform.localPosition = new Vector3(480, -220, 0);
 		Add<ShootButton>(shoot);
 
 		GameObject pausePanel = Sprite(root, "Panel_pause", "底框").gameObject;
@@ -77,16 +66,13 @@ public static class Game2DScene {
 		OnClick(resume, () => { GameControl.instance.PauseGame(false); pausePanel.SetActive(false); });
 		pausePanel.SetActive(false);
 		GameObject pause = Button(root, "Button_pause", "暂停", true);
-		pause.transform.localPosition = new Vector3(580, 320, 0);
 		OnClick(pause, () => { GameControl.instance.PauseGame(true); pausePanel.SetActive(true); });
 
 		HealthBar selfHP = Game2DPrefabs.Bar(Sprite(root, "HealthBar_self", "血条").gameObject, 1);
-		selfHP.transform.localPosition = new Vector3(-400, 320, 0);
 		HealthBar bossHP = Game2DPrefabs.Bar(Sprite(root, "HealthBar_boss", "boss血条").gameObject, 1);
-		bossHP.transform.localPosition = new Vector3(0, 280, 0);
 		bossHP.gameObject.SetActive(false);
 
-		GameObject gold = Obj("DataManager", root, -150, 320);
+		GameObject gold = Obj("DataManager", root);
 		Sprite(gold, "Sprite_gold", "金币");
 		UILabel goldLabel = Label(gold, "Label_gold", "0");
 		Add<DataManager>(gold, d => d.goldLabel = goldLabel);
@@ -94,22 +80,19 @@ public static class Game2DScene {
 		GameObject bomb = Sprite(root, "Panel_bomb", "底框").gameObject;
 		Label(bomb, "Label_bomb", "释放超级炸弹？");
 		BombControl bombControl = Add<BombControl>(bomb);
-		Button(bomb, "Button_bombYes", "确定", true).GetComponent<UIButton>().onClick.Add(new EventDelegate(bombControl, "ButtonYes"));
-		Button(bomb, "Button_bombNo", "取消", true).GetComponent<UIButton>().onClick.Add(new EventDelegate(bombControl, "ButtonNo"));
+		OnClick(Button(bomb, "Button_bombYes", "确定", true), bombControl.ButtonYes);
+		OnClick(Button(bomb, "Button_bombNo", "取消", true), bombControl.ButtonNo);
 		bomb.SetActive(false);
 		GameObject energy = Button(root, "EnergyBar", "能量条");
-		energy.transform.localPosition = new Vector3(-400, 280, 0);
 		UISlider energySlider = Add<UISlider>(energy);
 		Add<EnergyBar>(energy, e => { e.slider = energySlider; e.bombControl = bombControl; });
 
-		GameObject items = Obj("ItemManager", root, 0, -300);
-		ItemButton[] slots = new ItemButton[4];
-		for (int i = 0; i < slots.Length; i++) {
+		GameObject items = Obj("ItemManager", root);
+		ItemButton[] slots = Each(4, i => {
 			GameObject b = Button(items, "Item" + (i + 1), "", true);
-			b.transform.localPosition = new Vector3(i * 110 - 165, 0, 0);
 			UILabel count = Label(b, "Label_count");
-			slots[i] = Add<ItemButton>(b, x => { x.sprite = b.GetComponent<UISprite>(); x.label = count; x.button = b.GetComponent<UIButton>(); });
-		}
+			return Add<ItemButton>(b, x => { x.sprite = b.GetComponent<UISprite>(); x.label = count; x.button = b.GetComponent<UIButton>(); });
+		});
 		Add<ItemManager>(items, m => m.items = slots);
 
 		UISprite warning = Sprite(root, "Warning", "红屏");
@@ -124,12 +107,12 @@ public static class Game2DScene {
 		UITweener labelTween = Tween<TweenAlpha>(batchLabel.gameObject, 1, t => { t.from = 0; t.to = 1; });
 		UISprite character = Sprite(batch, "Sprite_character");
 		BatchTips batchTips = Add<BatchTips>(batch, b => { b.tweens = new[] { bgTween, labelTween }; b.charater = character; });
-		bgTween.onFinished.Add(new EventDelegate(batchTips, "TweenFinished"));
+		EventDelegate.Add(bgTween.onFinished, batchTips.TweenFinished);
 		batchBg.gameObject.SetActive(false);
 		batchLabel.gameObject.SetActive(false);
 		character.gameObject.SetActive(false);
 
-		GameObject tips = Obj("Tips", root, 0, 150);
+		GameObject tips = Obj("Tips", root);
 		UILabel tipsLabel = Label(tips, "Label_tips");
 		tipsLabel.alpha = 0;
 		TweenAlpha tipsTween = Tween<TweenAlpha>(tipsLabel.gameObject, 0.3f, t => { t.from = 0; t.to = 1; });
@@ -142,8 +125,8 @@ public static class Game2DScene {
 
 		GameObject revive = Sprite(root, "Panel_revive", "底框").gameObject;
 		UILabel reviveLabel = Label(revive, "Label_revive");
-		GameObject btRevive = TextButton(revive, "Button_revive", "复活", -120, -100);
-		GameObject btGiveUp = TextButton(revive, "Button_giveup", "放弃", 120, -100);
+		GameObject btRevive = TextButton(revive, "Button_revive", "复活");
+		GameObject btGiveUp = TextButton(revive, "Button_giveup", "放弃");
 		ReviveControl reviveControl = Add<ReviveControl>(revive, r => { r.btRevive = btRevive; r.btGiveUp = btGiveUp; r.label = reviveLabel; });
 		revive.SetActive(false);
 
@@ -155,18 +138,18 @@ public static class Game2DScene {
 		UILabel[] resultLabels = labelNames.Select(n => Label(result, n)).ToArray();
 		UISprite stuff = Sprite(result, "Sprite_stuff");
 		UISprite jewel = Sprite(result, "Sprite_jewel", "宝石");
-		GameObject[] stars = Enumerable.Range(1, 3).Select(i => Sprite(result, "Star" + i, "星星").gameObject).ToArray();
+		GameObject[] stars = Each(3, i => Sprite(result, "Star" + (i + 1), "星星").gameObject);
 		foreach (GameObject s in stars) s.SetActive(false);
 		GameObject exp = Sprite(result, "ExpBar", "经验条").gameObject;
 		UISlider expSlider = Add<UISlider>(exp);
 		UILabel level = Label(exp, "Label_level");
 		Add<ExpBar>(exp, e => { e.slider = expSlider; e.label = level; });
-		GameObject restart = TextButton(result, "Button_restart", "重新开始", -200, -250);
-		GameObject next = TextButton(result, "Button_next", "下一关", 0, -250);
-		GameObject back = TextButton(result, "Button_back", "返回", 200, -250);
+		GameObject restart = TextButton(result, "Button_restart", "重新开始");
+		GameObject next = TextButton(result, "Button_next", "下一关");
+		GameObject back = TextButton(result, "Button_back", "返回");
 		GameObject panelLock = Sprite(result, "Panel_lock", "底框").gameObject;
 		Label(panelLock, "Label_lock", "解锁后续关卡");
-		GameObject unlock = TextButton(panelLock, "Button_unlock", "解锁", -120, -100);
+		GameObject unlock = TextButton(panelLock, "Button_unlock", "解锁");
 		panelLock.SetActive(false);
 		ResultControl resultControl = Add<ResultControl>(result, r => {
 			r.btRestart = restart; r.btNext = next; r.btBack = back; r.title = title; r.charater = resultCharacter;
@@ -183,13 +166,12 @@ public static class Game2DScene {
 		control.bossHP = bossHP;
 		control.warning = warning.GetComponent<WarningControl>();
 
-		// The tutorial: its steps are full-screen and tapped anywhere; NewGuideControl2 sits on objs[0],
-		// so a finished tutorial (guide 1) removes it with its instance.
+		// The tutorial: NewGuideControl2 sits on objs[0], so a finished tutorial (guide 1) removes it
+		// with its instance.
 		GameObject guide = Obj("NewGuide", root);
 		string[] texts = { "拖动左边摇杆移动，按住右边按钮射击", "能量满了！点击能量条释放超级炸弹", "点击返回，回到主界面领取奖励" };
 		GameObject[] steps = texts.Select((text, i) => {
 			GameObject step = Button(guide, "Step" + (i + 1), "遮罩");
-			step.GetComponent<BoxCollider>().size = new Vector3(1280, 720, 1);
 			Sprite(step, "Sprite_hand", "手");
 			Label(step, "Label_step", text);
 			step.SetActive(i == 0);

@@ -5,19 +5,13 @@ using static SceneKit;
 // (buy, quick slots by tap or drag). Names are the scripts' field names with a panel prefix.
 public static partial class MainScene {
 
-	static void BuildWeapons(GameObject uiRoot) {
-		BuildWeaponPanel(Obj("panel_weapon", uiRoot));
-		BuildPopsPanel(Obj("panel_pops", uiRoot));
+	static void BuildWeapons(GameObject bag) {
+		BuildWeaponPanel(Obj("panel_weapon", bag));
+		BuildPopsPanel(Obj("panel_pops", bag));
 
 		static GameObject Hidden(GameObject go) {
 			go.SetActive(false);
 			return go;
-		}
-
-		static T[] Each<T>(int count, System.Func<int, T> make) {
-			T[] a = new T[count];
-			for (int i = 0; i < count; i++) a[i] = make(i);
-			return a;
 		}
 
 		static void BuildWeaponPanel(GameObject p) {

@@ -4,13 +4,11 @@ using static SceneKit;
 // The Main scene: menu, character sheet, bag (talents, materials, boosts), gift packs, notices,
 // friends, shop and the menu tutorial. Slide-in panels stay active (their scripts wake at load) and
 // move on screen through a TweenPosition that their buttons play.
-// Weapon part (MainScene.Weapons.cs): BuildWeapons(uiRoot) makes "panel_weapon" and "panel_pops"
-// under UI Root; they are then moved into panel_bag as its first and third tabs (TabPanels hides all
-// tabs but panel_weapon at Start, after every Awake and before the tabs' Start, as NGUI's toggles
-// do: tap Button_pops to reach the items).
-// NotEnoughJewel is built here on "Panel_jewel+gold". The tutorial lifts weapon_item_buttons0,
-// weapon_button_leftbottom, weapon_label_title, weapon_button_upgrade, weapon_panel_makesure and
-// pops_button_buy0 from that part.
+// Weapon part (MainScene.Weapons.cs): BuildWeapons(bag) makes "panel_weapon" and "panel_pops", the
+// bag's first and third tabs (TabPanels hides all tabs but panel_weapon at Start, after every Awake
+// and before the tabs' Start, as NGUI's toggles do: tap Button_pops to reach the items).
+// The tutorial lifts weapon_item_buttons0, weapon_button_leftbottom, weapon_label_title,
+// weapon_button_upgrade, weapon_panel_makesure and pops_button_buy0 from that part.
 public static partial class MainScene {
 
 	static GameObject noticeItem;
@@ -27,32 +25,14 @@ public static partial class MainScene {
 
 	// A panel below the screen that its open button slides in and its close button slides out.
 	static GameObject Panel(GameObject root, string name, GameObject open, string close = null) {
-		GameObject panel = Obj(name, root, 0, -720);
-		UITweener tween = Slide(panel);
-		OnTap(open, tween.PlayForward);
-		OnTap(Button(panel, close ?? name.Replace("panel_", "Button_close_"), "关闭", true), tween.PlayReverse);
+		GameObject panel = Obj(name, root);
+		UITweener tween = Slide(panel, 0.3f);
+		OnClick(open, tween.PlayForward);
+		OnClick(Button(panel, close ?? name.Replace("panel_", "Button_close_"), "关闭", true), tween.PlayReverse);
 		return panel;
 	}
 
-	static UITweener Slide(GameObject panel) {
-		return Tween<TweenPosition>(panel, 0.3f, t => { t.from = new Vector3(0, -720, 0); t.to = Vector3.zero; });
-	}
-
-	static void OnTap(GameObject button, EventDelegate.Callback call) {
-		EventDelegate.Add(button.GetComponent<UIButton>().onClick, call);
-	}
-
-	static GameObject[] Buttons(GameObject parent, string prefix, int n, string spriteName = "") {
-		GameObject[] b = new GameObject[n];
-		for (int i = 0; i < n; i++) b[i] = Button(parent, prefix + (i + 1), spriteName);
-		return b;
-	}
-
-	static UISprite[] Sprites(GameObject[] objs) {
-		UISprite[] s = new UISprite[objs.Length];
-		for (int i = 0; i < objs.Length; i++) s[i] = objs[i].GetComponent<UISprite>();
-		return s;
-	}
+	static UISprite[] Sprites(GameObject[] objs) => Each(objs.Length, i => objs[i].GetComponent<UISprite>());
 
 	// First object of that name at any depth below root, active or not.
 	static GameObject Named(GameObject root, string name) {
@@ -65,7 +45,6 @@ public static partial class MainScene {
 
 	static void Build() {
 		GameObject root = Obj("UI Root");
-		Add<Camera>(Obj("Camera", root));
 		Add<SZUIDynamicFontProblemFix>(Obj("SZUIDynamicFontProblemFix"), f => {
 			f.font = new Font("中文");
 			f.text = new TextAsset("声音开启关闭体力不足购买成功失败强化重置能量点宝石金币");
@@ -90,8 +69,7 @@ public static partial class MainScene {
 		GameObject bottom = Obj("panel_bottom", root, 0, -300);
 		GameObject model1 = Button(bottom, "button_model1", "无尽模式"), model2 = Button(bottom, "button_model2", "闯关模式");
 		string[] menu = { "Button_bag", "Button_characters", "Button_friend", "Button_notice", "Button_setting" };
-		GameObject[] menuButtons = new GameObject[menu.Length];
-		for (int i = 0; i < menu.Length; i++) menuButtons[i] = Button(bottom, menu[i], menu[i].Substring(7), true);
+		GameObject[] menuButtons = Each(menu.Length, i => Button(bottom, menu[i], menu[i].Substring(7), true));
 
 		GameObject setting = Panel(root, "panel_setting", menuButtons[4]);
 		GameObject music = Button(setting, "button_music"), exit = Button(setting, "button_exit", "退出");
@@ -119,8 +97,7 @@ public static partial class MainScene {
 		GameObject p = Panel(root, "panel_characters", open);
 		UISprite figure = Sprite(p, "sprite_people");
 		string[] names = { "label_nickname", "label_level", "label_hp", "label_slider_exp", "label_atn", "label_attack_s", "label_harm_s", "label_spd" };
-		UILabel[] l = new UILabel[names.Length];
-		for (int i = 0; i < l.Length; i++) l[i] = Label(p, names[i]);
+		UILabel[] l = Each(names.Length, i => Label(p, names[i]));
 		UISlider exp = Slider(p, "slider_exp");
 		Add<CharactersContorl>(p, c => {
 			c.label_nickname = l[0]; c.label_level = l[1]; c.label_hp = l[2]; c.label_slider_exp = l[3]; c.slider_exp = exp;
@@ -137,16 +114,14 @@ public static partial class MainScene {
 	static GameObject[] BuildBag(GameObject root, GameObject open) {
 		GameObject bag = Panel(root, "panel_bag", open, "Button_close_");
 		TabPanels tabPanels = Add<TabPanels>(bag);
-		BuildWeapons(root);
+		BuildWeapons(bag);
 		string[] names = { "weapon", "intensify", "pops", "material", "addition" };
 		string[] texts = { "武器", "天赋", "道具", "材料", "加成" };
 		GameObject[] tabs = new GameObject[5], panels = new GameObject[5];
 		for (int i = 0; i < 5; i++) {
 			tabs[i] = Button(bag, "Button_" + names[i], "好友申请_顶栏灰色", true);
 			Label(tabs[i], "Label_" + names[i], texts[i]);
-			panels[i] = Child(root, "panel_" + names[i]) ?? Obj("panel_" + names[i], root);
-			panels[i].transform.parent = bag.transform;
-			panels[i].transform.localPosition = Vector3.zero;
+			panels[i] = Child(bag, "panel_" + names[i]) ?? Obj("panel_" + names[i], bag);
 		}
 		Add<BagControl>(bag, b => { b.tab_buttons = tabs; b.sprite_tab = Sprites(tabs); });
 		tabPanels.tabs = tabs;
@@ -158,16 +133,10 @@ public static partial class MainScene {
 	}
 
 	static void BuildIntensify(GameObject p) {
-		GameObject[] tracks = Buttons(p, "button_intensify", 3);
 		string[] colours = { "红", "蓝", "绿" };
-		UILabel[] labels = new UILabel[3];
-		UISprite[][] stars = new UISprite[3][];
-		for (int t = 0; t < 3; t++) {
-			tracks[t].GetComponent<UISprite>().spriteName = colours[t];
-			labels[t] = Label(p, "label_intensify_" + (t + 1));
-			stars[t] = new UISprite[7];
-			for (int j = 0; j < 7; j++) stars[t][j] = Sprite(tracks[t], "star" + (j + 1), "星星灰");
-		}
+		GameObject[] tracks = Each(3, t => Button(p, "button_intensify" + (t + 1), colours[t]));
+		UILabel[] labels = Each(3, t => Label(p, "label_intensify_" + (t + 1)));
+		UISprite[][] stars = Each(3, t => Each(7, j => Sprite(tracks[t], "star" + (j + 1), "星星灰")));
 		GameObject strong = Button(p, "button_strong", "强化"), reset = Button(p, "button_reset", "重置");
 		UISprite sprite = Sprite(p, "sprite");
 		UILabel used = Label(p, "label_used"), remain = Label(p, "label_remain");
@@ -215,7 +184,7 @@ public static partial class MainScene {
 		});
 
 		GameObject dialog = Obj("panel_metal", p);
-		OnTap(metal, () => dialog.SetActive(true));
+		OnClick(metal, () => dialog.SetActive(true));
 		GameObject yes = Button(dialog, "button_makesure", "购买"), no = Button(dialog, "button_cancel", "取消");
 		GameObject minus = Button(dialog, "button_decrease", "减"), plus = Button(dialog, "button_add", "加");
 		UILabel tip = Label(dialog, "Label_prompt"), title = Label(dialog, "Label", "确认购买 ?");
@@ -231,7 +200,7 @@ public static partial class MainScene {
 
 	// Boosts: 100 HP, gold, experience.
 	static void BuildAdditions(GameObject p, GameObject weapons) {
-		GameObject[] buttons = Buttons(p, "button_addition", 3);
+		GameObject[] buttons = Each(3, i => Button(p, "button_addition" + (i + 1)));
 		UILabel[] lines = { Label(p, "label_line1"), Label(p, "label_line2"), Label(p, "label_line3") };
 		GameObject sure = Obj("panel_makesure", p);
 		GameObject yes = Button(sure, "button_makesure", "确认"), no = Button(sure, "button_cancel", "取消");
@@ -250,13 +219,12 @@ public static partial class MainScene {
 
 	static void BuildGifts(GameObject root, GameObject open) {
 		GameObject p = Panel(root, "panel_giftpack", open);
-		GameObject[] packs = Buttons(p, "button_gift", 4);
-		for (int i = 0; i < 4; i++) packs[i].GetComponent<UISprite>().spriteName = "lph" + (i + 1);
+		GameObject[] packs = Each(4, i => Button(p, "button_gift" + (i + 1), "lph" + (i + 1)));
 		GameObject detail = Obj("panel_gift", p);
 		UILabel[] labels = { Label(detail, "label_tips"), Label(detail, "label_name"), Label(detail, "label_content"), Label(detail, "label_price") };
 		UISprite picture = Sprite(detail, "sprite_gift");
 		GameObject buy = Button(detail, "button_buy", "购买");
-		OnTap(Button(detail, "button_close_gift", "关闭", true), () => detail.SetActive(false));
+		OnClick(Button(detail, "button_close_gift", "关闭", true), () => detail.SetActive(false));
 		detail.SetActive(false);
 		Add<GiftControl>(p, g => { g.button_gift = packs; g.panel_gift = detail; g.label_gift = labels; g.sprite_gift = picture; g.button_buy = buy; });
 	}
@@ -270,7 +238,7 @@ public static partial class MainScene {
 	static void BuildFriends(GameObject root, GameObject open) {
 		GameObject p = Panel(root, "panel_friend", open);
 		UISprite background = Sprite(p, "backgroud");
-		GameObject[] tabs = Buttons(p, "tab_button", 3, "好友申请_顶栏灰色");
+		GameObject[] tabs = Each(3, i => Button(p, "tab_button" + (i + 1), "好友申请_顶栏灰色"));
 		GameObject delete = Button(p, "button_mainDelete", "删除"), back = Button(p, "button_mainBack", "返回");
 		back.SetActive(false);
 		GameObject[] rows = new GameObject[3], deletes = new GameObject[3];
@@ -288,13 +256,13 @@ public static partial class MainScene {
 
 	// The jewel and gold shop; NotEnoughJewel opens it on the jewel page.
 	static UITweener BuildShop(GameObject root, GameObject jewel, GameObject gold) {
-		GameObject shop = Obj("Panel_jewel+gold", root, 0, -720);
-		UITweener tween = Slide(shop);
+		GameObject shop = Obj("Panel_jewel+gold", root);
+		UITweener tween = Slide(shop, 0.3f);
 		GameObject pageJewel = Obj("panel_jewel", shop), pageGold = Obj("panel_gold", shop);
 		pageGold.SetActive(false);
-		OnTap(jewel, () => { tween.PlayForward(); pageJewel.SetActive(true); pageGold.SetActive(false); });
-		OnTap(gold, () => { tween.PlayForward(); pageJewel.SetActive(false); pageGold.SetActive(true); });
-		OnTap(Button(shop, "Button_close_shop", "关闭", true), tween.PlayReverse);
+		OnClick(jewel, () => { tween.PlayForward(); pageJewel.SetActive(true); pageGold.SetActive(false); });
+		OnClick(gold, () => { tween.PlayForward(); pageJewel.SetActive(false); pageGold.SetActive(true); });
+		OnClick(Button(shop, "Button_close_shop", "关闭", true), tween.PlayReverse);
 		Add<NotEnoughJewel>(shop, n => { n.tweener_NotEnoughJewel = tween; n.panel_jewel = pageJewel; n.panel_gold = pageGold; });
 		return tween;
 	}

@@ -4,7 +4,6 @@
 using UnityEngine;
 
 public class MovingJoystick {
-	public string joystickName;
 	// -1..1 on each axis; up is +y.
 	public Vector2 joystickAxis;
 
@@ -18,10 +17,8 @@ public class MovingJoystick {
 // While held and enabled, fires On_JoystickMove every frame; letting go fires On_JoystickMoveEnd.
 public class EasyJoystick : MonoBehaviour {
 	public delegate void JoystickMoveHandler(MovingJoystick move);
-	public delegate void JoystickMoveEndHandler(MovingJoystick move);
 
-	public static event JoystickMoveHandler On_JoystickMove;
-	public static event JoystickMoveEndHandler On_JoystickMoveEnd;
+	public static event JoystickMoveHandler On_JoystickMove, On_JoystickMoveEnd;
 
 	[SerializeField] bool mEnable = true;
 	bool mHeld;
@@ -56,6 +53,6 @@ public class EasyJoystick : MonoBehaviour {
 	}
 
 	MovingJoystick Move() {
-		return new MovingJoystick { joystickName = name, joystickAxis = mAxis };
+		return new MovingJoystick { joystickAxis = mAxis };
 	}
 }

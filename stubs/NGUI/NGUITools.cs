@@ -3,7 +3,7 @@
 using UnityEngine;
 
 public static class NGUITools {
-	// A copy of prefab under parent, at local origin with no rotation and unit scale, on parent's layer.
+	// A copy of prefab under parent, at local origin with no rotation and unit scale.
 	public static GameObject AddChild(GameObject parent, GameObject prefab) {
 		GameObject go = (GameObject)Object.Instantiate(prefab);
 		if (parent != null) {
@@ -12,7 +12,6 @@ public static class NGUITools {
 			t.localPosition = Vector3.zero;
 			t.localRotation = Quaternion.identity;
 			t.localScale = Vector3.one;
-			go.layer = parent.layer;
 		}
 		return go;
 	}

@@ -3,7 +3,7 @@
 // UICamera.hoveredObject. Written from this project's callers.
 using UnityEngine;
 
-public class UIDragDropItem : MonoBehaviour {
+public abstract class UIDragDropItem : MonoBehaviour {
 	// Drag a copy and leave this item where it is.
 	public bool cloneOnDrag;
 
@@ -15,9 +15,8 @@ public class UIDragDropItem : MonoBehaviour {
 	protected UITable mTable;
 	// int.MinValue while not dragged.
 	protected int mTouchID = int.MinValue;
-	bool mIsClone;
 
-	protected virtual void Awake() {
+	void Awake() {
 		mTrans = transform;
 		mCollider = GetComponent<Collider>();
 		mButton = GetComponent<UIButton>();
@@ -34,7 +33,6 @@ public class UIDragDropItem : MonoBehaviour {
 			clone.transform.localScale = mTrans.localScale;
 			item = clone.GetComponent<UIDragDropItem>();
 			item.cloneOnDrag = false;
-			item.mIsClone = true;
 			UICamera.draggedObject = clone;
 		}
 		item.mTouchID = 0;
@@ -42,7 +40,7 @@ public class UIDragDropItem : MonoBehaviour {
 	}
 
 	protected void OnDrag(Vector2 delta) {
-		if (enabled && mTouchID != int.MinValue) OnDragDropMove((Vector3)delta);
+		if (enabled && mTouchID != int.MinValue) mTrans.localPosition += (Vector3)delta;
 	}
 
 	protected void OnDragEnd() {
@@ -50,7 +48,7 @@ public class UIDragDropItem : MonoBehaviour {
 	}
 
 	// Takes the item out of input and out of its grid while it is dragged.
-	protected virtual void OnDragDropStart() {
+	void OnDragDropStart() {
 		if (mDragScrollView != null) mDragScrollView.enabled = false;
 		if (mButton != null) mButton.isEnabled = false;
 		else if (mCollider != null) mCollider.enabled = false;
@@ -61,33 +59,8 @@ public class UIDragDropItem : MonoBehaviour {
 		if (mTable != null) mTable.repositionNow = true;
 	}
 
-	protected virtual void OnDragDropMove(Vector3 delta) {
-		mTrans.localPosition += delta;
-	}
-
-	// Into the container under the drop, else a clone is thrown away and an original goes back.
-	protected virtual void OnDragDropRelease(GameObject surface) {
-		mTouchID = int.MinValue;
-		if (mButton != null) mButton.isEnabled = true;
-		else if (mCollider != null) mCollider.enabled = true;
-		UIDragDropContainer container = surface ? NGUITools.FindInParents<UIDragDropContainer>(surface) : null;
-		if (container != null) {
-			mTrans.parent = container.reparentTarget != null ? container.reparentTarget : container.transform;
-			mTrans.localPosition = Vector3.zero;
-		} else if (mIsClone) {
-			NGUITools.Destroy(gameObject);
-			return;
-		} else {
-			mTrans.parent = mParent;
-		}
-		mParent = mTrans.parent;
-		mGrid = NGUITools.FindInParents<UIGrid>(mParent);
-		mTable = NGUITools.FindInParents<UITable>(mParent);
-		if (mDragScrollView != null) mDragScrollView.enabled = true;
-		NGUITools.MarkParentAsChanged(gameObject);
-		if (mGrid != null) mGrid.repositionNow = true;
-		if (mTable != null) mTable.repositionNow = true;
-	}
+	// The game's only item (DragControl) places itself on the drop.
+	protected abstract void OnDragDropRelease(GameObject surface);
 }
 
 public class UIDragDropContainer : MonoBehaviour {

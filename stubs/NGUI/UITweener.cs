@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace AnimationOrTween {
-	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
+	public enum Direction { Reverse = -1, Forward = 1 }
 }
 
 public static class RealTime {
@@ -13,17 +13,13 @@ public static class RealTime {
 }
 
 public abstract class UITweener : MonoBehaviour {
-	public enum Style { Once, Loop, PingPong }
-
 	// The tween whose onFinished is running.
 	public static UITweener current;
 
-	public Style style = Style.Once;
-	public float delay;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	float mFactor, mDir = 1f, mStartTime, mLast;
+	float mFactor, mDir = 1f, mLast;
 	bool mStarted;
 
 	public AnimationOrTween.Direction direction {
@@ -34,26 +30,14 @@ public abstract class UITweener : MonoBehaviour {
 		mLast = RealTime.time;
 	}
 
-	// The first frame after a reset starts the clock (after delay); a Once tween that passes its end
-	// stops, then runs onFinished, which may play it again.
+	// The first frame after a reset starts the clock; a tween that passes its end stops, then runs
+	// onFinished, which may play it again.
 	protected void Update() {
-		float now = RealTime.time;
-		if (!mStarted) {
-			mStarted = true;
-			mStartTime = now + delay;
-			mLast = now;
-		}
-		if (now < mStartTime) return;
-		float dt = now - Mathf.Max(mLast, mStartTime);
+		float now = RealTime.time, dt = mStarted ? now - mLast : 0f;
+		mStarted = true;
 		mLast = now;
 		mFactor += mDir * (duration > 0f ? dt / duration : 1f);
-		if (style == Style.Loop && (mFactor > 1f || mFactor < 0f)) {
-			mFactor -= Mathf.Floor(mFactor);
-		} else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f)) {
-			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-			mDir = -mDir;
-		}
-		if (style == Style.Once && (duration <= 0f || mFactor > 1f || mFactor < 0f)) {
+		if (duration <= 0f || mFactor > 1f || mFactor < 0f) {
 			mFactor = Mathf.Clamp01(mFactor);
 			OnUpdate(mFactor);
 			enabled = false;
@@ -70,7 +54,7 @@ public abstract class UITweener : MonoBehaviour {
 	// it stops there without finishing again.
 	public void Play(bool forward = true) {
 		mDir = forward ? 1f : -1f;
-		enabled = current != this || style != Style.Once || mFactor != (forward ? 1f : 0f);
+		enabled = current != this || mFactor != (forward ? 1f : 0f);
 	}
 
 	public void PlayForward() { Play(true); }

@@ -1,6 +1,5 @@
 // Replacement for NGUI's UIWidget, UILabel, UISprite, UISpriteAnimation, UISlider, UIInput and UIPopupList:
 // state only, no rendering. Written from this project's callers.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
@@ -93,21 +92,8 @@ public class UIInput : MonoBehaviour {
 	}
 }
 
+// No scene here holds a popup list, so current (the list whose choice is being handled) stays null.
 public class UIPopupList : MonoBehaviour {
 	public static UIPopupList current;
-	public List<EventDelegate> onChange = new List<EventDelegate>();
-	[SerializeField] string mSelected;
-
-	// Choosing another entry runs onChange with current set to this list.
-	public string value {
-		get { return mSelected; }
-		set {
-			if (mSelected == value) return;
-			mSelected = value;
-			UIPopupList before = current;
-			current = this;
-			EventDelegate.Execute(onChange);
-			current = before;
-		}
-	}
+	public string value;
 }

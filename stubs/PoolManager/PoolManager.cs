@@ -118,13 +118,9 @@ namespace PathologicalGames {
 			}
 		}
 
-		// A despawned instance, else a new one, at the origin, active, told "OnSpawned".
+		// Of a pooled prefab: a despawned instance, else a new one, at the origin, active, told "OnSpawned".
 		public Transform Spawn(Transform prefab) {
 			PrefabPool pp = prefabPools.Find(p => p.prefab == prefab);
-			if (pp == null) {
-				pp = new PrefabPool(prefab);
-				CreatePrefabPool(pp);
-			}
 			pp.Forget();
 			Transform t;
 			if (pp.despawned.Count > 0) {

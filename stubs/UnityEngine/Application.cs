@@ -41,11 +41,8 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => EngineHost.Write(message?.ToString() ?? "Null");
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => EngineHost.Write("Warning: " + (message ?? "Null"));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => EngineHost.Write("Error: " + (message ?? "Null"));
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception exception) => EngineHost.Write("Exception: " + exception);
 	}
 }

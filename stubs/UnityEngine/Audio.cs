@@ -12,15 +12,13 @@ namespace UnityEngine
 	public sealed class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute;
-		public float volume = 1f;
+		public bool loop;
 		[System.NonSerialized] float playingUntil = -1f, oneShotUntil = -1f;
 
 		public bool isPlaying => Time.realtimeSinceStartup < playingUntil || Time.realtimeSinceStartup < oneShotUntil;
 		public void Play() => playingUntil = clip == null ? -1f : loop ? float.PositiveInfinity : Time.realtimeSinceStartup + clip.length;
 		public void Stop() => playingUntil = -1f;
-		public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-		public void PlayOneShot(AudioClip clip, float volumeScale)
+		public void PlayOneShot(AudioClip clip)
 		{
 			if (clip != null) oneShotUntil = System.Math.Max(oneShotUntil, Time.realtimeSinceStartup + clip.length);
 		}

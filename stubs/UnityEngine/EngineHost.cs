@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -21,7 +20,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 		internal static readonly Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
-		static readonly List<(Object obj, float due)> doomed = new List<(Object, float)>();
+		static readonly List<Object> doomed = new List<Object>();
 		static readonly List<MonoBehaviour> pending = new List<MonoBehaviour>();
 		static readonly Dictionary<(Type, string, Type), MethodInfo> methodCache = new Dictionary<(Type, string, Type), MethodInfo>();
 		internal static int prefabDepth;
@@ -29,7 +28,6 @@ namespace UnityEngine
 		internal static string pendingLevel;
 
 		public static string PrefsPath { get => PlayerPrefs.path; set => PlayerPrefs.path = value; }
-		public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static event Action<string> Log;
 		public static bool QuitRequested { get; set; }
 		public static IEnumerable<GameObject> SceneObjects => objects.Where(g => !g.destroyed).ToArray();
@@ -79,13 +77,13 @@ namespace UnityEngine
 
 		static void DestroyDue()
 		{
-			for (int k = 0; k < doomed.Count; k++)
-				if (doomed[k].due <= Time.time) { Object o = doomed[k].obj; doomed.RemoveAt(k--); DestroyNow(o); }
+			while (doomed.Count > 0) { Object o = doomed[0]; doomed.RemoveAt(0); DestroyNow(o); }
 		}
 
 		public static void Reset()
 		{
 			foreach (GameObject g in objects.ToArray()) if (g.transform.parentT == null) DestroyNow(g);
+			Resources.UnloadUnusedAssets();
 			objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); operations.Clear(); downloads.Clear();
 			scenes.Clear(); resources.Clear(); bundles.Clear(); doomed.Clear(); pending.Clear();
 			prefabDepth = deferDepth = 0;
@@ -97,8 +95,6 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			AudioListener.volume = 1;
 			Collider2D.Reset();
-			Resources.UnloadUnusedAssets();
-			operations.Clear();
 			PlayerPrefs.Forget();
 		}
 
@@ -183,7 +179,7 @@ namespace UnityEngine
 					CallMessage(mb, method);
 		}
 
-		internal static void ScheduleDestroy(Object obj, float t) => doomed.Add((obj, Time.time + t));
+		internal static void ScheduleDestroy(Object obj) => doomed.Add(obj);
 
 		internal static void DestroyNow(Object obj)
 		{
@@ -237,14 +233,13 @@ namespace UnityEngine
 			object[] args = ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
 			try
 			{
-				if (m.Invoke(mb, args) is IEnumerator routine && typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) mb.Begin(routine, m.Name);
+				if (m.Invoke(mb, args) is IEnumerator routine && typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) mb.StartCoroutine(routine);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
 		}
 
-		internal static void Send(GameObject[] targets, string method, object arg, SendMessageOptions options)
+		internal static void Send(GameObject[] targets, string method, object arg)
 		{
-			bool received = false;
 			foreach (GameObject go in targets)
 			{
 				if (go.destroyed || !go.activeInHierarchy) continue;
@@ -252,11 +247,9 @@ namespace UnityEngine
 				{
 					if (mb.destroyed) continue;
 					MethodInfo m = FindMethod(mb.GetType(), method, arg, true);
-					if (m != null) { received = true; Call(mb, m, arg); }
+					if (m != null) Call(mb, m, arg);
 				}
 			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 	}
 }

@@ -9,11 +9,9 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool isAsset, selfActive = true, keepOnLoad;
-		string objectTag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, EngineHost.prefabDepth > 0) { }
-		public GameObject(string name, params Type[] components) : this(name) { foreach (Type t in components) AddComponent(t); }
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
@@ -25,8 +23,7 @@ namespace UnityEngine
 
 		public Transform transform { get; }
 		public GameObject gameObject => this;
-		public string tag { get => objectTag; set => objectTag = value ?? throw new ArgumentNullException(nameof(tag)); }
-		public int layer { get; set; }
+		public string tag { get; set; } = "Untagged";
 		public bool activeSelf => selfActive;
 		public bool activeInHierarchy => selfActive && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy);
 
@@ -52,54 +49,25 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-		public Component AddComponent(Type componentType)
-		{
-			if (!typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract || componentType == typeof(Transform))
-				throw new ArgumentException("AddComponent: " + componentType + " can't be added");
-			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
-			return AttachNew(componentType);
-		}
+		public T AddComponent<T>() where T : Component => (T)AttachNew(typeof(T));
+		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault(c => !c.destroyed);
 
-		public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-		public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
-		public T[] GetComponents<T>() where T : Component => components.OfType<T>().Where(c => !c.destroyed).ToArray();
-
-		IEnumerable<GameObject> Tree(bool includeInactive)
+		IEnumerable<GameObject> Tree()
 		{
-			if (!includeInactive && !activeInHierarchy) yield break;
+			if (!activeInHierarchy) yield break;
 			yield return this;
 			foreach (Transform child in transform.children.ToArray())
-				foreach (GameObject g in child.gameObject.Tree(includeInactive)) yield return g;
+				foreach (GameObject g in child.gameObject.Tree()) yield return g;
 		}
-		public Component GetComponentInChildren(Type type) => Tree(false).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
-		public T GetComponentInChildren<T>() where T : Component => (T)GetComponentInChildren(typeof(T));
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
-		public T[] GetComponentsInChildren<T>() where T : Component => GetComponentsInChildren<T>(false);
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component => Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-		public T GetComponentInParent<T>() where T : Component
-		{
-			for (Transform t = transform; t != null; t = t.parentT)
-				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() is T c) return c;
-			return null;
-		}
+		public T GetComponentInChildren<T>() where T : Component => Tree().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+		public T[] GetComponentsInChildren<T>() where T : Component => Tree().SelectMany(g => g.components.OfType<T>().Where(c => !c.destroyed)).ToArray();
 
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+		// The game always sends with DontRequireReceiver: a message nobody takes is no error.
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => EngineHost.Send(new[] { this }, methodName, value, options);
-		public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => EngineHost.Send(Tree(false).ToArray(), methodName, parameter, options);
+		public void SendMessage(string methodName, object value, SendMessageOptions options) => EngineHost.Send(new[] { this }, methodName, value);
 
 		public Collider collider => GetComponent<Collider>();
-		public Collider2D collider2D => GetComponent<Collider2D>();
 		public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
-		public Renderer renderer => GetComponent<Renderer>();
-		public AudioSource audio => GetComponent<AudioSource>();
 
 		public static GameObject Find(string name)
 		{
@@ -113,6 +81,6 @@ namespace UnityEngine
 			if (i == 0 || (i == 1 && rooted)) return !rooted || t.parentT == null;
 			return t.parentT != null && Matches(t.parentT, path, i - 1, rooted);
 		}
-		public static GameObject FindGameObjectWithTag(string tag) => EngineHost.objects.FirstOrDefault(g => g.objectTag == tag && g.activeInHierarchy);
+		public static GameObject FindGameObjectWithTag(string tag) => EngineHost.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 	}
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -13,20 +12,9 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1f);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			EngineHost.invokes.Add(new EngineHost.Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate, frame = Time.frameCount });
-		public void CancelInvoke() => EngineHost.invokes.RemoveAll(i => i.owner == (object)this);
 		public void CancelInvoke(string methodName) => EngineHost.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-		public bool IsInvoking() => EngineHost.invokes.Any(i => i.owner == (object)this);
-		public bool IsInvoking(string methodName) => EngineHost.invokes.Any(i => i.owner == (object)this && i.method == methodName);
 
-		public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = EngineHost.FindMethod(GetType(), methodName, value, true);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return Begin((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
-		}
-		internal Coroutine Begin(IEnumerator routine, string methodName)
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
 			if (!go.activeInHierarchy || go.isAsset)
@@ -34,18 +22,14 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = this, routine = routine, method = methodName };
+			var co = new Coroutine { owner = this, routine = routine };
 			EngineHost.coroutines.Add(co);
 			co.Advance();
 			return co;
 		}
-		public void StopCoroutine(string methodName) => Stop(c => c.method == methodName);
-		public void StopCoroutine(IEnumerator routine) => Stop(c => c.routine == routine);
-		public void StopCoroutine(Coroutine routine) => Stop(c => c == routine);
-		public void StopAllCoroutines() => Stop(c => true);
-		void Stop(Func<Coroutine, bool> which)
+		public void StopAllCoroutines()
 		{
-			foreach (Coroutine c in EngineHost.coroutines.Where(c => c.owner == (object)this && which(c)).ToArray()) c.Finish();
+			foreach (Coroutine c in EngineHost.coroutines.Where(c => c.owner == (object)this).ToArray()) c.Finish();
 		}
 	}
 
@@ -61,7 +45,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string method;
 		internal bool done;
 		object wait;
 		float waitUntil;
@@ -85,7 +68,7 @@ namespace UnityEngine
 			object y = routine.Current;
 			frame = Time.frameCount;
 			if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
-			if (y is IEnumerator nested) y = owner.Begin(nested, null);
+			if (y is IEnumerator nested) y = owner.StartCoroutine(nested);
 			wait = y;
 		}
 

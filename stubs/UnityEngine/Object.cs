@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Object (null semantics, Destroy, Instantiate with reference remapping), attributes and small enums. Written for this project's callers; no renderer, no sound output.
+// Stand-in for the Unity engine (UnityEngine): Object (null semantics, Destroy, Instantiate with reference remapping), SerializeField, SendMessageOptions. Written for this project's callers; no renderer, no sound output.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,27 +9,22 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int nextId;
-		[NonSerialized] readonly int instanceId = ++nextId;
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] string objectName = "";
 
 		public string name { get => GetName(); set => SetName(value); }
 		internal virtual string GetName() => objectName;
 		internal virtual void SetName(string value) => objectName = value;
-		public int GetInstanceID() => instanceId;
 
 		static bool IsNull(Object o) => (object)o == null || o.destroyed;
 		public static bool operator ==(Object a, Object b) { bool an = IsNull(a), bn = IsNull(b); return an || bn ? an && bn : ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => !IsNull(o);
 		public override bool Equals(object other) => other == null ? IsNull(this) : other is Object o && this == o;
-		public override int GetHashCode() => instanceId;
+		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
 
-		public static void Destroy(Object obj) => Destroy(obj, 0f);
-		public static void Destroy(Object obj, float t) { if ((object)obj != null) EngineHost.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if ((object)obj != null) EngineHost.DestroyNow(obj); }
+		public static void Destroy(Object obj) { if ((object)obj != null) EngineHost.ScheduleDestroy(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -40,32 +35,28 @@ namespace UnityEngine
 			.SelectMany(g => type == typeof(GameObject) ? new Object[] { g } : g.components.Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).Cast<Object>())
 			.ToArray();
 
-		public static Object Instantiate(Object original) => Clone(original, null, Quaternion.identity, false);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation, true);
-
-		static Object Clone(Object original, Vector3? position, Quaternion rotation, bool place)
+		public static Object Instantiate(Object original)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if ((object)src == null) { Object copy = (Object)original.MemberwiseClone(); copy.name = original.name + "(Clone)"; return copy; }
+			var src = (GameObject)original; // the game copies only GameObjects
 			var map = new Dictionary<Object, Object>();
 			EngineHost.BeginDefer();
 			try
 			{
 				GameObject root = CopyTree(src, null, map);
 				root.name = src.name + "(Clone)";
-				root.transform.localPosition = place ? position.Value : src.transform.position;
-				root.transform.localRotation = place ? rotation : src.transform.rotation;
+				root.transform.localPosition = src.transform.position;
+				root.transform.localRotation = src.transform.rotation;
 				foreach (var pair in map)
 					if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, c.GetType(), map, 0);
-				return map[original];
+				return root;
 			}
 			finally { EngineHost.EndDefer(); }
 		}
 
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(src.name, EngineHost.prefabDepth > 0) { tag = src.tag, layer = src.layer };
+			var go = new GameObject(src.name, EngineHost.prefabDepth > 0) { tag = src.tag };
 			go.selfActive = src.selfActive;
 			map[src] = go;
 			map[src.transform] = go.transform;
@@ -127,16 +118,5 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type m_Type0;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
+	public enum SendMessageOptions { DontRequireReceiver }
 }

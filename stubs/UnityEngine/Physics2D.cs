@@ -8,14 +8,9 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
-	}
+	public class BoxCollider : Collider { }
 
 	public class Rigidbody2D : Component
 	{
@@ -25,7 +20,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
 		public Rigidbody2D attachedRigidbody
@@ -39,7 +33,7 @@ namespace UnityEngine
 		internal static void Simulate(float dt)
 		{
 			foreach (Rigidbody2D body in EngineHost.components.OfType<Rigidbody2D>().ToArray())
-				if (body.go.activeInHierarchy && body.velocity != Vector2.zero) body.transform.position += (Vector3)(body.velocity * dt);
+				if (body.go.activeInHierarchy && body.velocity.sqrMagnitude > 0) body.transform.position += (Vector3)(body.velocity * dt);
 			Collider2D[] all = EngineHost.components.OfType<Collider2D>().Where(c => c.enabled && c.go.activeInHierarchy).ToArray();
 			Rigidbody2D[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
 			var now = new HashSet<(Collider2D, Collider2D)>();
@@ -62,19 +56,19 @@ namespace UnityEngine
 			var targets = new List<GameObject> { go };
 			Rigidbody2D body = attachedRigidbody;
 			if (body != null && body.go != go) targets.Add(body.go);
-			EngineHost.Send(targets.ToArray(), "OnTriggerEnter2D", other, SendMessageOptions.DontRequireReceiver);
+			EngineHost.Send(targets.ToArray(), "OnTriggerEnter2D", other);
 		}
 
 		internal static void Reset() => touching.Clear();
 
-		internal Vector2 World(Vector2 local) => transform.TransformPoint(local);
+		internal Vector2 Centre => transform.position;
 
 		bool Overlaps(Collider2D o)
 		{
 			if (this is CircleCollider2D c1 && o is CircleCollider2D c2)
 			{
 				float r = c1.WorldRadius + c2.WorldRadius;
-				return (c1.World(c1.offset) - c2.World(c2.offset)).sqrMagnitude <= r * r;
+				return (c1.Centre - c2.Centre).sqrMagnitude <= r * r;
 			}
 			if (this is BoxCollider2D b1 && o is BoxCollider2D b2) return b1.Overlaps(b2);
 			if (this is BoxCollider2D b && o is CircleCollider2D c) return b.Overlaps(c);
@@ -86,14 +80,13 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = new Vector2(1, 1);
-		public Vector2 center { get => offset; set => offset = value; }
 
 		// World centre and half-extent vectors along the box's own (rotated, scaled) axes.
 		void Box(out Vector2 c, out Vector2 hx, out Vector2 hy)
 		{
-			c = World(offset);
-			hx = World(offset + new Vector2(size.x / 2, 0)) - c;
-			hy = World(offset + new Vector2(0, size.y / 2)) - c;
+			c = Centre;
+			hx = (Vector2)transform.TransformPoint(new Vector2(size.x / 2, 0)) - c;
+			hy = (Vector2)transform.TransformPoint(new Vector2(0, size.y / 2)) - c;
 		}
 		internal bool Overlaps(BoxCollider2D o)
 		{
@@ -112,7 +105,7 @@ namespace UnityEngine
 		internal bool Overlaps(CircleCollider2D o)
 		{
 			Box(out Vector2 c, out Vector2 hx, out Vector2 hy);
-			Vector2 p = o.World(o.offset), d = p - c, closest = c;
+			Vector2 p = o.Centre, d = p - c, closest = c;
 			foreach (Vector2 h in new[] { hx, hy })
 			{
 				float len = h.magnitude;
@@ -126,7 +119,6 @@ namespace UnityEngine
 	public class CircleCollider2D : Collider2D
 	{
 		public float radius = 0.5f;
-		public Vector2 center { get => offset; set => offset = value; }
 		internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
 	}
 }

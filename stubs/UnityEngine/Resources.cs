@@ -9,19 +9,19 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
+		static readonly string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		static readonly string[] textExtensions = { ".json", ".txt", ".bytes", ".xml", ".csv" };
 		static readonly Dictionary<string, TextAsset> texts = new Dictionary<string, TextAsset>();
 
 		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (EngineHost.resources.TryGetValue(path, out Object asset) && asset && systemTypeInstance.IsInstanceOfType(asset)) return asset;
 			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
-			string file = textExtensions.Select(e => Path.Combine(EngineHost.ResourcesPath, path + e)).FirstOrDefault(File.Exists);
+			string file = textExtensions.Select(e => Path.Combine(folder, path + e)).FirstOrDefault(File.Exists);
 			if (file == null) return null;
 			if (!texts.TryGetValue(file, out TextAsset text) || !text)
-				texts[file] = text = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+				texts[file] = text = new TextAsset(File.ReadAllText(file, Encoding.UTF8)) { name = Path.GetFileName(path) };
 			return text;
 		}
 		public static AsyncOperation UnloadUnusedAssets()
@@ -35,12 +35,8 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		readonly byte[] data;
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
-		internal TextAsset(byte[] bytes) { data = bytes; }
-		public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
-		public byte[] bytes => data;
-		public override string ToString() => text;
+		public TextAsset(string text) { this.text = text; }
+		public string text { get; }
 	}
 
 	// Holds named assets; the host builds one and registers it under its URL.
@@ -49,11 +45,10 @@ namespace UnityEngine
 		internal readonly List<Object> assets;
 		bool unloaded;
 		public AssetBundle(params Object[] assets) { this.assets = assets.ToList(); }
-		public Object Load(string name) => Load(name, typeof(Object));
-		public Object Load(string name, Type type)
+		public Object Load(string name)
 		{
 			if (unloaded) { Debug.LogError("AssetBundle was unloaded: can't load " + name); return null; }
-			return assets.FirstOrDefault(a => a && a.name == name && type.IsInstanceOfType(a));
+			return assets.FirstOrDefault(a => a && a.name == name);
 		}
 		public void Unload(bool unloadAllLoadedObjects)
 		{
@@ -63,12 +58,11 @@ namespace UnityEngine
 	}
 
 	// The download finishes at the next frame: a copy of the bundle registered under the URL (or, failing
-	// that, under the same file name), else an error.
+	// that, under the same file name), else no bundle.
 	public class WWW
 	{
 		readonly string url;
 		public bool isDone { get; private set; }
-		public string error { get; private set; }
 		public AssetBundle assetBundle { get; private set; }
 
 		public WWW(string url)
@@ -82,17 +76,15 @@ namespace UnityEngine
 			string file = url.Substring(url.LastIndexOf('/') + 1);
 			assetBundle = EngineHost.bundles.TryGetValue(url, out AssetBundle b) ? b
 				: EngineHost.bundles.Where(p => p.Key.Substring(p.Key.LastIndexOf('/') + 1) == file).Select(p => p.Value).FirstOrDefault();
-			if (assetBundle == null) error = "Couldn't open " + url;
-		else assetBundle = new AssetBundle(assetBundle.assets.ToArray()); // each download is its own bundle
+			if (assetBundle != null) assetBundle = new AssetBundle(assetBundle.assets.ToArray()); // each download is its own bundle
 			isDone = true;
 		}
 
-		public static string EscapeURL(string s) => EscapeURL(s, Encoding.UTF8);
-		public static string EscapeURL(string s, Encoding e)
+		public static string EscapeURL(string s)
 		{
 			if (s == null) return null;
 			var sb = new StringBuilder();
-			foreach (byte b in e.GetBytes(s))
+			foreach (byte b in Encoding.UTF8.GetBytes(s))
 			{
 				char c = (char)b;
 				if (c == ' ') sb.Append('+');
@@ -101,8 +93,7 @@ namespace UnityEngine
 			}
 			return sb.ToString();
 		}
-		public static string UnEscapeURL(string s) => UnEscapeURL(s, Encoding.UTF8);
-		public static string UnEscapeURL(string s, Encoding e)
+		public static string UnEscapeURL(string s)
 		{
 			if (s == null) return null;
 			var bytes = new List<byte>();
@@ -110,9 +101,9 @@ namespace UnityEngine
 			{
 				if (s[i] == '+') bytes.Add((byte)' ');
 				else if (s[i] == '%' && i + 2 < s.Length && Uri.IsHexDigit(s[i + 1]) && Uri.IsHexDigit(s[i + 2])) { bytes.Add(Convert.ToByte(s.Substring(i + 1, 2), 16)); i += 2; }
-				else bytes.AddRange(e.GetBytes(s[i].ToString()));
+				else bytes.AddRange(Encoding.UTF8.GetBytes(s[i].ToString()));
 			}
-			return e.GetString(bytes.ToArray());
+			return Encoding.UTF8.GetString(bytes.ToArray());
 		}
 	}
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentT != null ? Vector3.Scale(parentT.lossyScale, localScl) : localScl;
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -42,13 +41,10 @@ namespace UnityEngine
 			return new Vector3(Div(p.x, localScl.x), Div(p.y, localScl.y), Div(p.z, localScl.z));
 		}
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : TransformDirection(translation);
+		public void Translate(Vector3 translation) => position += rotation * translation;
 
-		public Transform parent { get => parentT; set => SetParent(value, true); }
-		public void SetParent(Transform parent) => SetParent(parent, true);
-		public void SetParent(Transform parent, bool worldPositionStays)
+		public Transform parent { get => parentT; set => SetParent(value); }
+		void SetParent(Transform parent) // keeping the world position, rotation and scale
 		{
 			if (parent == parentT) return;
 			for (Transform t = parent; t != null; t = t.parentT)
@@ -59,13 +55,10 @@ namespace UnityEngine
 			parentT?.children.Remove(this);
 			parentT = parent;
 			parent?.children.Add(this);
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				Vector3 ps = parent != null ? parent.lossyScale : Vector3.one;
-				localScl = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-			}
+			position = pos;
+			rotation = rot;
+			Vector3 ps = parent != null ? parent.lossyScale : Vector3.one;
+			localScl = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			if (was != go.activeInHierarchy) EngineHost.ActivationChanged(go, !was);
 		}
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }

@@ -24,7 +24,6 @@ public class tk2dClippedSprite : tk2dBaseSprite {
 	public Vector2 clipTopRight = new Vector2(1f, 1f);
 
 	public Rect ClipRect {
-		get { return new Rect(clipBottomLeft.x, clipBottomLeft.y, clipTopRight.x - clipBottomLeft.x, clipTopRight.y - clipBottomLeft.y); }
 		set {
 			clipBottomLeft = new Vector2(value.x, value.y);
 			clipTopRight = new Vector2(value.x + value.width, value.y + value.height);
@@ -58,30 +57,21 @@ public class tk2dSpriteAnimation {
 	}
 }
 
-// Plays one clip at a time on game time; a Once clip stops on its last frame and calls AnimationCompleted.
+// Plays one clip at a time on game time; a Once clip stops on its last frame.
 public class tk2dSpriteAnimator : MonoBehaviour {
 	public tk2dSpriteAnimation Library = new tk2dSpriteAnimation();
-	public int DefaultClipId;
-	public bool playAutomatically;
-	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
 
 	tk2dSpriteAnimationClip mClip;
 	float mTime;
 	bool mPlaying;
 
-	public tk2dSpriteAnimationClip CurrentClip { get { return mClip; } }
-	public bool Playing { get { return mPlaying; } }
-
-	public tk2dSpriteAnimationClip DefaultClip {
-		get { return DefaultClipId >= 0 && DefaultClipId < Library.clips.Count ? Library.clips[DefaultClipId] : Library.GetClipByName("default"); }
+	// The library's first clip.
+	tk2dSpriteAnimationClip DefaultClip {
+		get { return Library.clips.Count > 0 ? Library.clips[0] : Library.GetClipByName("default"); }
 	}
 
-	public bool IsPlaying(string name) {
+	bool IsPlaying(string name) {
 		return mPlaying && mClip.name == name;
-	}
-
-	void Start() {
-		if (playAutomatically) Play();
 	}
 
 	// Goes on with the clip if it is already playing.
@@ -124,7 +114,6 @@ public class tk2dSpriteAnimator : MonoBehaviour {
 		if (mClip.wrapMode == tk2dSpriteAnimationClip.WrapMode.Once && mTime * mClip.fps >= mClip.frameCount) {
 			mTime = mClip.frameCount / mClip.fps;
 			mPlaying = false;
-			if (AnimationCompleted != null) AnimationCompleted(this, mClip);
 		}
 	}
 }
