@@ -59,7 +59,6 @@ public class PlayerData
 
 	private PlayerData()
 	{
-		nickname = WWW.UnEscapeURL( PlayerPrefs.GetString( "nickname", "血腥大陆" ) );
 		avatar = PlayerPrefs.GetInt( "avatar", 0 );
 		level = PlayerPrefs.GetInt( "level", 1 );
 		exp = PlayerPrefs.GetInt( "exp", 0 );
