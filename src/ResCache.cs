@@ -100,10 +100,10 @@ public class ResCache : MonoBehaviour
 		for( int i = idList.Count - 1; i >= 0; i-- )
 		{
 			int id = idList[i];
-			WWW bundleMonster = new WWW( PathURL + GetAssetNameById( id ) + ".assetbundle" );
+			WWW bundleMonster = new WWW( PathURL + StageLoader.GetAssetNameById( id ) + ".assetbundle" );
 			yield return bundleMonster;
 			AssetBundle bundle = bundleMonster.assetBundle;
-			GameObject go = bundle.Load( GetNameById( id ) ) as GameObject;
+			GameObject go = bundle.Load( StageLoader.GetNameById( id ) ) as GameObject;
 			bundle.Unload( false );
 
 			if( id > 12 )
@@ -133,33 +133,5 @@ public class ResCache : MonoBehaviour
 		pp.cullDelay = cullDelay;
 		pp.cullMaxPerPass = 5;
 		PoolManager.Pools[pool].CreatePrefabPool( pp );
-	}
-
-	private string GetAssetNameById( int id )
-	{
-		switch( id )
-		{
-		case 5:
-		case 14:
-			return "Wolfs";
-		case 7:
-		case 15:
-			return "Spiders";
-		case 10:
-		case 16:
-			return "Rocks";
-		case 12:
-		case 17:
-			return "Necromancers";
-		default:
-			return GetNameById( id );
-		}
-	}
-
-	private string GetNameById( int id )
-	{
-		string[] names = { null, "Goblin_Purple", "Goblin_Blue", "Goblin_Red", "Goblin_Gray", "Wolf", "Crow", "Spider", "Skeleton",
-			"Skeleton_Bomb", "Rock", "Rock_Small", "Necromancer", "Goblin_Boss", "Wolf_Boss", "Spider_Boss", "Rock_Boss", "Necromancer_Boss" };
-		return names[id];
 	}
 }

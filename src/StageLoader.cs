@@ -398,7 +398,7 @@ public class StageLoader : MonoBehaviour
 		return monster;
 	}
 
-	private string GetAssetNameById( int id )
+	public static string GetAssetNameById( int id )
 	{
 		string name;
 		switch( id )
@@ -426,7 +426,7 @@ public class StageLoader : MonoBehaviour
 		return name;
 	}
 
-	private string GetNameById( int id )
+	public static string GetNameById( int id )
 	{
 		string name = null;
 		switch( id )
