@@ -155,38 +155,37 @@ public class CharactersContorl : MonoBehaviour {
 			label_atn.text = atn_4[PlayerData.instance.weapon_4];
 			label_attack_s.text = attack_s[PlayerData.instance.weapon_equip - 1];
 			label_harm_s.text = atn_4[PlayerData.instance.weapon_4];
-			label_spd.text = (12 - 12 * (spd_4_5[PlayerData.instance.weapon_4 / 4 % 4] / 100f)) + "";
+			label_spd.text = (12 - 12 * (spd_4_5[PlayerData.instance.weapon_4 / 4] / 100f)) + "";
 			break;
 		case 5:
 			label_atn.text = atn_5[PlayerData.instance.weapon_5];
 			label_attack_s.text = attack_s[PlayerData.instance.weapon_equip - 1];
 			label_harm_s.text = atn_5[PlayerData.instance.weapon_5];
-			label_spd.text = (12 - 12 * (spd_4_5[PlayerData.instance.weapon_5 / 4 % 4] / 100f)) + "";
+			label_spd.text = (12 - 12 * (spd_4_5[PlayerData.instance.weapon_5 / 4] / 100f)) + "";
 			break;
 		case 6:
 			label_atn.text = atn_6[PlayerData.instance.weapon_6];
 			label_attack_s.text = attack_s[PlayerData.instance.weapon_equip - 1];
 			label_harm_s.text = atn_6[PlayerData.instance.weapon_6];
-			label_spd.text = (12 - 12 * (spd_6_7[PlayerData.instance.weapon_6 / 4 % 4] / 100f)) + "";
+			label_spd.text = (12 - 12 * (spd_6_7[PlayerData.instance.weapon_6 / 4] / 100f)) + "";
 			break;
 		case 7:
 			label_atn.text = atn_7[PlayerData.instance.weapon_7];
 			label_attack_s.text = attack_s[PlayerData.instance.weapon_equip - 1];
 			label_harm_s.text = atn_7[PlayerData.instance.weapon_7];
-			label_spd.text = (12 - 12 * (spd_6_7[PlayerData.instance.weapon_7 / 4 % 4] / 100f)) + "";
+			label_spd.text = (12 - 12 * (spd_6_7[PlayerData.instance.weapon_7 / 4] / 100f)) + "";
 			break;
 		case 8:
 			label_atn.text = atn_8[PlayerData.instance.weapon_8];
 			label_attack_s.text = attack_s[PlayerData.instance.weapon_equip - 1];
 			label_harm_s.text = atn_8[PlayerData.instance.weapon_8];
-			// spd_8_9 has six entries, but % 4 only ever selects the first four.
-			label_spd.text = (12 - 12 * (spd_8_9[PlayerData.instance.weapon_8 / 4 % 4] / 100f)) + "";
+			label_spd.text = (12 - 12 * (spd_8_9[PlayerData.instance.weapon_8 / 4] / 100f)) + "";
 			break;
 		case 9:
 			label_atn.text = atn_9[PlayerData.instance.weapon_9];
 			label_attack_s.text = attack_s[PlayerData.instance.weapon_equip - 1];
 			label_harm_s.text = atn_9[PlayerData.instance.weapon_9];
-			label_spd.text = (12 - 12 * (spd_8_9[PlayerData.instance.weapon_9 / 4 % 4] / 100f)) + "";
+			label_spd.text = (12 - 12 * (spd_8_9[PlayerData.instance.weapon_9 / 4] / 100f)) + "";
 			break;
 		}
 	}

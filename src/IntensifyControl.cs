@@ -230,7 +230,7 @@ public class IntensifyControl : MonoBehaviour
     void OnClickButton(GameObject go)
     {
         // Spends one energy point for one rank on the selected track; the cap of 7 is enforced
-        // only by hiding button_strong on the selection screen.
+        // by hiding button_strong, on the selection screen and once a rank reaches it here.
         if (go == button_strong)//强化能量点
         {
             if (PlayerData.instance.energy > 0)
@@ -271,6 +271,7 @@ public class IntensifyControl : MonoBehaviour
                 // Reload after writing so that the stars, labels and PlayerData match the new
                 // saved values.
                 ReadUserData();
+                button_strong.SetActive(new int[] { PlayerData.instance.intensify_1, PlayerData.instance.intensify_2, PlayerData.instance.intensify_3 }[buttons_int] < 7);
 
                 Loom.QueueOnMainThread(() =>
                 {

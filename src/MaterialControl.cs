@@ -61,6 +61,8 @@ public class MaterialControl : MonoBehaviour
             label_nomber[4].text = "x" + PlayerData.instance.material_5;
             label_nomber[5].text = "x" + PlayerData.instance.material_6;
             label_count.text = "1";
+            price = 50;
+            label_price.text = price + "点券";
         });
 
 
@@ -128,7 +130,9 @@ public class MaterialControl : MonoBehaviour
 
             Label.text = "确认购买 ?";
             Label_content.text = "未知的神秘金属，传说中神器的锻造中都会添加这种金属";
-            label_price.text = "1000点券";
+            label_count.text = "1";
+            price = 50;
+            label_price.text = price + "点券";
         }
         else if (go == button_add)
         {

@@ -113,7 +113,7 @@ public class NewGuideControl : MonoBehaviour
                 tmpParents.Add(objs[5], objs[5].transform.parent);
                 objs[5].transform.parent = steps[4].transform;
 
-                UILabel[] labels = objs[4].GetComponentsInChildren<UILabel>();
+                UILabel[] labels = objs[5].GetComponentsInChildren<UILabel>();
                 for (int i = 0; i < labels.Length; ++i)
                 {
                     labels[i].depth = 10;
@@ -194,6 +194,7 @@ public class NewGuideControl : MonoBehaviour
             if (PlayerPrefs.GetInt("guide", 0) == 0)
             {
                 steps[6].SetActive(false);
+                objs[7].transform.parent = tmpParents[objs[7]];
                 // objs[8] goes back to its old parent but keeps its depths above 2 (12 - i), so it
                 // still draws over nearby widgets.
                 objs[8].transform.parent = tmpParents[objs[8]];
@@ -333,8 +334,8 @@ public class NewGuideControl : MonoBehaviour
             if (PlayerPrefs.GetInt("guide", 0) == 0)
             {
                 // This is the last step of the full tutorial. It tears down the guide root and
-                // clears the saved parents. The guide flag itself is only set to 1 in the objs[15]
-                // branch.
+                // clears the saved parents. The guide flag itself is only set to 1 with the starter
+                // reward (steps[12] and objs[15]).
                 Destroy(objs[14]);
                 RemoveTem();
             }
@@ -342,10 +343,12 @@ public class NewGuideControl : MonoBehaviour
         else if (go == steps[12])
         {
             steps[12].SetActive(false);
-            // Starter reward: 50 jewels and 1000 gold are added straight into PlayerPrefs.
-            // ReadUserData then reloads the cached values and the labels.
+            // Starter reward: 50 jewels and 1000 gold are added straight into PlayerPrefs, with
+            // guide 1 so that it is granted once. ReadUserData then reloads the cached values and
+            // the labels.
             PlayerPrefs.SetInt("jewel", PlayerPrefs.GetInt("jewel", 0) + 50);
             PlayerPrefs.SetInt("gold", PlayerPrefs.GetInt("gold", 0) + 1000);
+            PlayerPrefs.SetInt("guide", 1);
 
             MainControl.instance.ReadUserData();
             steps[13].SetActive(true);

@@ -262,10 +262,10 @@ public class PopsControl : MonoBehaviour {
 						PlayerPrefs.SetInt("pops_kuang4",0);
 						break;
 				}
-				// The slot must currently hold a child with DragControl. If it holds none,
-				// GetComponentInChildren returns null and reading .gameObject throws.
-				GameObject obj = (listGrid[i].GetComponentInChildren<DragControl>()).gameObject;
-				Destroy(obj);
+				// An empty slot holds no child with DragControl, and then there is nothing to destroy.
+				DragControl obj = listGrid[i].GetComponentInChildren<DragControl>();
+				if(obj != null)
+					Destroy(obj.gameObject);
 				// The shop data is reloaded and the other panel is restored before the equip
 				// labels are rebuilt, so that the labels see the cleared slot.
 				ReadData();
@@ -678,7 +678,7 @@ public class PopsControl : MonoBehaviour {
 				label_price.text = price+"金币";
 				break;
 			case 3:
-				price = 500 * temp;
+				price = 1000 * temp;
 				label_price.text = price+"金币";
 				break;
 			case 4:
@@ -731,7 +731,7 @@ public class PopsControl : MonoBehaviour {
 				label_price.text = price+"金币";
 				break;
 			case 3:
-				price = 500 * temp;
+				price = 1000 * temp;
 				label_price.text = price+"金币";
 				break;
 			case 4:

@@ -20,6 +20,8 @@ public class GuideTests {
 			("step_9", "Button_addition", ""), ("step_10", "Button_close_", "wait 1.5"), ("step_11", "button_model2", "wait 3") };
 		foreach (var (step, button, wait) in tour) {
 			Highlights(play, step, button);
+			if (step == "step_4")                                        // the upgrade dialog's text is lifted with it
+				Assert.All(GameObject.Find("weapon_panel_makesure").GetComponentsInChildren<UILabel>(), l => Assert.Equal(10, l.depth));
 			play.Run("tap " + step);                                     // beside the button: the step stays
 			Highlights(play, step, button);
 			play.Run("tap " + button, wait);
@@ -63,7 +65,7 @@ public class GuideTests {
 		int gold = Play.Pref("gold"), jewel = Play.Pref("jewel");
 		Assert.True(play.Shows("step_12") && !play.Shows("step_0"));
 		play.Run("tap step_12", "wait 1");
-		Assert.Equal((gold + 1000, jewel + 50), (Play.Pref("gold"), Play.Pref("jewel")));
+		Assert.Equal((gold + 1000, jewel + 50, 1), (Play.Pref("gold"), Play.Pref("jewel"), Play.Pref("guide"))); // once: a restart shows none
 		Assert.Contains("label=\"" + (gold + 1000) + "\"", play.Run("show label_gold"));
 		Assert.Contains("label=\"" + (jewel + 50) + "\"", play.Run("show label_jewel"));
 		play.Run("tap guide_shop", "wait 1");

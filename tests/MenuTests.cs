@@ -75,6 +75,8 @@ public class MenuTests {
 		string sheet = play.Run("tap Button_characters", "list panel_characters");
 		foreach (string s in new[] { "label_hp active label=\"240\"", "label_atn active label=\"18\"", "label_attack_s active label=\"1hit/s\"",
 			"label_harm_s active label=\"18\"", "label_spd active label=\"10.2\"" }) Assert.Contains(s, sheet);
+		sheet = Play.ToMain(("weapon_equip", 4), ("weapon_4", 17)).Run("tap Button_characters", "show label_spd");
+		Assert.Contains("label=\"10.8\"", sheet);                            // the fifth tier of slowing, from level 16
 	}
 
 	[Fact]

@@ -38,6 +38,9 @@ public class ShopTests {
 		Assert.Equal(3, Play.Pref("pops_kuang1"));
 		Assert.Contains("已装备", play.Run("show pops_label_button_equip2"));
 		Assert.Contains("pops_drag_item2(Clone)", play.Run("list pops_container0"));
+
+		play.Run("tap pops_button_buy3", "tap pops_button_add", "tap pops_button_decrease", "tap pops_button_makesure");
+		Assert.Equal(3600, Play.Pref("gold"));                                 // one for its listed 1000
 	}
 
 	[Fact]
@@ -85,6 +88,10 @@ public class ShopTests {
 		play.Run("wait 2", "tap button_intensify2", "tap button_strong");
 		Assert.Contains("能量点不足!", play.Run("show label_makesure"));
 		Assert.Equal(1, Play.Pref("intensify_2"));
+
+		play = Open("Button_intensify", ("energy", 2), ("intensify_3", 6));   // the button goes at the cap of 7
+		play.Run("tap button_intensify3", "tap button_strong", "tap button_strong");
+		Assert.Equal((7, 1), (Play.Pref("intensify_3"), Play.Pref("energy")));
 	}
 
 	[Fact]
@@ -144,7 +151,7 @@ public class ShopTests {
 
 	[Fact]
 	public void MaterialsAreBoughtForGoldAndTheMetalForGems() {
-		Play play = Open("Button_material", ("jewel", 200));
+		Play play = Open("Button_material", ("jewel", 250));
 		play.Run("tap button_material_4", "tap panel_makesure/button_add", "tap panel_makesure/button_add", "tap button_buy");
 		Assert.Contains("金币不足,购买失败", play.Run("show label_status"));
 		Assert.Equal(5000, Play.Pref("gold"));
@@ -155,10 +162,16 @@ public class ShopTests {
 		Assert.Contains("x2", play.Run("show label_material_4"));
 
 		play.Run("tap button_material_6", "tap panel_metal/button_add", "tap panel_metal/button_add", "tap panel_metal/button_makesure");
-		Assert.Equal(50, Play.Pref("jewel"));
+		Assert.Equal(100, Play.Pref("jewel"));
 		Assert.Equal(3, Play.Pref("material_6"));                              // the count paid for
+		play.Run("wait 2", "tap button_material_6", "tap panel_metal/button_makesure");
+		Assert.Equal((50, 4), (Play.Pref("jewel"), Play.Pref("material_6")));   // the count shown again at 1, for 50
 		play.Run("wait 2", "tap button_material_6", "tap panel_metal/button_add", "tap panel_metal/button_makesure", "wait 0.5");
 		Assert.True(ShopOpen());
-		Assert.Equal(3, Play.Pref("material_6"));
+		Assert.Equal(4, Play.Pref("material_6"));
+		play.Run("tap panel_metal/button_cancel", "tap button_material_6");    // cancelled: back to 1 for 50
+		Assert.Contains("label=\"50点券\"", play.Run("show panel_metal/label_price"));
+		play.Run("tap panel_metal/button_makesure");
+		Assert.Equal((0, 5), (Play.Pref("jewel"), Play.Pref("material_6")));
 	}
 }
