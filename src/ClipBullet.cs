@@ -34,7 +34,7 @@ public class ClipBullet : MonoBehaviour
 	{
 		if (dir == Direction.H)
 		{
-			if (sprite.clipTopRight.x > 0)
+			if (sprite.clipBottomLeft.x > 0)
 			{
 				sprite.clipBottomLeft -= new Vector2(Time.deltaTime * speed, 0);
 			}

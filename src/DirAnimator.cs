@@ -31,7 +31,7 @@ public class DirAnimator : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Slot 8, which the facing formulas give for straight down, wraps to 0.
+	/// Slots wrap round, so 8 is 0.
 	/// </summary>
 	public void SetDirection(int direction){
 		direction %= 8;

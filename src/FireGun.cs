@@ -25,6 +25,7 @@ public class FireGun : SimpleShooter {
 		pe.enableEmission = false;
 		movement.shooting = false;
 		
+		CancelInvoke("ReLoadEnerge");
 		if(!oneTime)
 			InvokeRepeating("ReLoadEnerge", 1, 1);
 	}
@@ -82,7 +83,7 @@ public class FireGun : SimpleShooter {
 			float tmp = Mathf.Atan2(delta.x, delta.y) * Mathf.Rad2Deg;
 			// Turns the angle into one of 8 facing slots of 45 degrees; the 202.5 offset moves the
 			// range -180..180 into 0..7 with the slot centres on the compass points.
-			int charaDir = (int)((tmp + 202.5f) / 45);
+			int charaDir = (int)((tmp + 202.5f) / 45) % 8;
 			movement.animator.SetDirection(charaDir);
 			transform.eulerAngles = transform.eulerAngles;
 			movement.lockedTarget = true;

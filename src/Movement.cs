@@ -48,7 +48,7 @@ public class Movement : MonoBehaviour {
 			
 			// Moves -π..π into eight slots of 45 degrees, with a π/8 shift so that each direction
 			// is centred on its slot.
-			direction = (int)((eulerAngles + Mathf.PI + Mathf.PI/8)/Mathf.PI*4);
+			direction = (int)((eulerAngles + Mathf.PI + Mathf.PI/8)/Mathf.PI*4) % 8;
 			// While firing at a locked target, the body keeps facing the target instead of the
 			// direction of movement.
 			if(lockedTarget && shooting)

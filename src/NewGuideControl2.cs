@@ -91,7 +91,7 @@ public class NewGuideControl2 : MonoBehaviour
         }
         else if (go == objs[3])
         {
-            if (PlayerPrefs.GetInt("guide", 0) == 0)
+            if (PlayerPrefs.GetInt("guide", 0) != 1)
             {
                 UIEventListener.Get(objs[3]).onClick -= OnClick;
                 objs[3].transform.parent = tmpParents[objs[3]];
@@ -108,7 +108,7 @@ public class NewGuideControl2 : MonoBehaviour
         }
         else if (go == objs[4])
         {
-            if (PlayerPrefs.GetInt("guide", 0) == 0)
+            if (PlayerPrefs.GetInt("guide", 0) != 1)
             {
                 UIEventListener.Get(objs[4]).onClick -= OnClick;
 

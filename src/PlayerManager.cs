@@ -96,9 +96,9 @@ public class PlayerManager : MonoBehaviour {
 		if(invincible)
 			return;
 		// Frozen and toxic share slot 0, so the last one applied sets the slow. A pending toxic
-		// restore is cancelled here, but StopFrozen is not, so an earlier freeze timer can still
-		// clear this slow early.
+		// restore and an earlier freeze's end are cancelled here, so this freeze lasts its duration.
 		CancelInvoke("RestoreSpeed");
+		CancelInvoke("StopFrozen");
 		// Example: baseSpeed 5 gives a delta of -1, so speed is 4.
 		deltaSpeeds[0] = -baseSpeed * 0.2f;
 		UpdateSpeed();
@@ -256,13 +256,14 @@ public class PlayerManager : MonoBehaviour {
 		deltaSpeeds[3] = baseSpeed * factor;
 		UpdateSpeed();
 		
+		if(PoolManager.Pools["FX"].IsSpawned(superSpeedFx))
+			PoolManager.Pools["FX"].Despawn(superSpeedFx);
 		superSpeedFx = PoolManager.Pools["FX"].Spawn(PoolManager.Pools["FX"].prefabs["SuperSpeedFx"]);
 		superSpeedFx.parent = transform;
 		superSpeedFx.localPosition = Vector3.zero;
 		
 		CancelInvoke("ItemSpeedOff");
-		// A new pickup resets the five second timer, but it also spawns a new effect and
-		// overwrites the reference, so only the latest one is despawned.
+		// A new pickup resets the five second timer and replaces the effect of the earlier one.
 		Invoke("ItemSpeedOff", 5);
 	}
 
@@ -291,6 +292,8 @@ public class PlayerManager : MonoBehaviour {
 	{
 		invincible = true;
 		
+		if(PoolManager.Pools["FX"].IsSpawned(invincibleFx))
+			PoolManager.Pools["FX"].Despawn(invincibleFx);
 		invincibleFx = PoolManager.Pools["FX"].Spawn(PoolManager.Pools["FX"].prefabs["InvincibleFx"]);
 		invincibleFx.parent = transform;
 		invincibleFx.localPosition = Vector3.zero;

@@ -112,8 +112,8 @@ public class ResCache : MonoBehaviour
 				{
 					DontDestroyOnLoad( PoolManager.Pools.Create( "Boss" ).gameObject );
 					yield return null;
-					AddPrefabPool( "Boss", go, 0, 0 );
 				}
+				AddPrefabPool( "Boss", go, 0, 0 );
 			}
 			else
 			{

@@ -28,6 +28,7 @@ public class ShootButton : MonoBehaviour
 	/// </summary>
 	private void OnDisable()
 	{
+		isPress = false;
 		OnShootEndEvent();
 	}
 

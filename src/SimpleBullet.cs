@@ -43,6 +43,7 @@ public class SimpleBullet : MonoBehaviour {
 		if(deltaDistance > distance)
 		{
 			PoolManager.Pools["Bullet"].Despawn(transform);
+			return;
 		}
 		deltaLifetime += Time.deltaTime;
 		if(deltaLifetime > life)
@@ -55,9 +56,9 @@ public class SimpleBullet : MonoBehaviour {
 		transform.position = new Vector3(transform.position.x, transform.position.y, (transform.position.y - 2.8f)/100);
 	}
 	
-	void OnTiggerExit2D(Collider2D co)
+	void OnTriggerExit2D(Collider2D co)
 	{
-		if(co = lastCo)
+		if(co == lastCo)
 			lastCo = null;
 	}
 	

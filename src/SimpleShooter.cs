@@ -96,7 +96,7 @@ public class SimpleShooter : MonoBehaviour {
 
 		// 角色朝向, the same eight slots as Movement's
 		GameObject target = GameControl.instance.GetNearest(transform.position);
-		movement.animator.SetDirection((int)((Aim(target) + 202.5f) / 45));
+		movement.animator.SetDirection((int)((Aim(target) + 202.5f) / 45) % 8);
 		movement.lockedTarget = target != null;
 		movement.shooting = true;
 

@@ -60,6 +60,7 @@ public class StageLoader : MonoBehaviour
 			Constants.targetSence = "Game2D";
 			Application.LoadLevel( "Loading" );
 			PlayerPrefs.SetInt( "physical", 20 );
+			enabled = false;
 		}
 		else
 		{
@@ -164,8 +165,8 @@ public class StageLoader : MonoBehaviour
 			// Unload(false) keeps the loaded prefab alive after the bundle is released.
 			bundle.Unload( false );
 
-			// Ids above 12 are bosses. The Boss pool is created only once, so only the first boss
-			// id loaded gets a prefab pool.
+			// Ids above 12 are bosses. The Boss pool is created only once and kept between batches,
+			// so each boss prefab is added to it only once.
 			if( id > 12 )
 			{
 				//如果pool不存在
@@ -173,7 +174,9 @@ public class StageLoader : MonoBehaviour
 				{
 					PoolManager.Pools.Create( "Boss" );
 					yield return null;
-
+				}
+				if( !PoolManager.Pools["Boss"].prefabs.ContainsKey( go.name ) )
+				{
 					PrefabPool pp = new PrefabPool( go.transform );
 					pp.preloadAmount = 0;
 					pp.limitInstances = false;

@@ -71,6 +71,7 @@ public class StatusEffects : MonoBehaviour
 		{
 			PoolManager.Pools["FX"].Despawn( fx );
 		}
+		fx = null;
 	}
 
 	/// <summary>

@@ -62,6 +62,8 @@ public class BattleTests {
 		Assert.Contains("at (60.0, 0.0", play.Run("show TouchPoint"));
 		play.Run("joystick end", "wait 1");
 		Assert.Equal(x, Hero.transform.position.x);
+		play.Run("joystick 0 -1", "wait 0.1", "joystick end"); // straight down: slot 0 of 0-7
+		Assert.Equal(0, Hero.movement.direction);
 
 		play.Until(() => Bar < 1); // a goblin comes and bites
 		play.Run("wait 0.2");
@@ -180,6 +182,12 @@ public class BattleTests {
 		Hero.SetInvincible();
 		Hero.health.GetDamage(7);
 		Assert.Equal(life - 7, Life);
+		Hero.SetInvincible(); // again while on, and speed twice: each effect goes when its 5 s are up
+		Hero.ItemSpeedUp(0.2f);
+		Hero.ItemSpeedUp(0.2f);
+		string hero = play.Run("wait 5.1", "list PlayerBoy(Clone)");
+		Assert.DoesNotContain("InvincibleFx", hero);
+		Assert.DoesNotContain("SuperSpeedFx", hero);
 	}
 
 	[Fact]
@@ -200,6 +208,10 @@ public class BattleTests {
 		Assert.Equal(13, burnt.health.HP); // a fifth of 5, at least 1, each second
 		play.Run("wait 3");
 		Assert.Equal((3f, 10), (slowed.GetComponent<DistanceAI>().speed, burnt.health.HP)); // 5 s, then no more
+		Fire("Bullet_Arrow", pushed.body, 1); // the frost effect taken back goes to another, then this one is slowed again
+		play.Run("wait 0.04");
+		Fire("Bullet_Arrow", slowed.body, 1);
+		Assert.Contains("FrozenFx", play.Run("wait 0.04", "list " + slowed.name));
 		foreach (Monster m in Monsters) m.health.GetDamage(100);
 
 		int life = Life; // venom: 1 a second and 10% slower for 5 s
@@ -217,6 +229,13 @@ public class BattleTests {
 		Assert.Equal((life - 9, 6.5f), (Life, Speed));
 		Assert.DoesNotContain("ToxicFx", play.Run("list Fx"));
 		Hero.SetRampageFalse();
+		Assert.Equal(4f, Speed);
+		Hero.OnFrozen(2); // frozen again before the end: the later end counts
+		play.Run("wait 1");
+		Hero.OnFrozen(2);
+		play.Run("wait 1.5");
+		Assert.Equal(3f, Speed);
+		play.Run("wait 0.6");
 		Assert.Equal(4f, Speed);
 	}
 
@@ -259,5 +278,19 @@ public class BattleTests {
 		play.Until(() => Gun == "Gun_1(Clone)");
 		Assert.InRange(Time.time - start, 14, 15.5f);
 		Assert.False(GunSelector.instance.oneTime);
+	}
+
+	[Fact]
+	public void TheFlamethrowerRefillsTenASecondAfterItRunsDry() {
+		Play play = Battle(1, ("weapon_equip", 6), ("weapon_6", 0));
+		ParticleSystem flame = Hero.gunTran.GetComponentInChildren<FireGun>().pe;
+		play.Run("press ShootButton");
+		play.Until(() => flame.enableEmission);
+		play.Until(() => !flame.enableEmission); // 100, 10 a shot, a shot a second
+		play.Run("wait 0.5", "release ShootButton", "wait 2.5", "press ShootButton"); // held dry, then 2 s of refill
+		play.Until(() => flame.enableEmission);
+		float start = Time.time;
+		play.Until(() => !flame.enableEmission);
+		Assert.InRange(Time.time - start, 1.9f, 2.2f);
 	}
 }

@@ -75,6 +75,17 @@ public class GuideTests {
 	}
 
 	[Fact]
+	public void ABattleAfterTheTutorialSavedItsEndShowsItAgainAndLetsThePlayerOn() {
+		Play play = Play.ToStage(1, ("chapterData", "3"));
+		play.Run("pref guide 2", "wait 4");                             // before the reward is taken
+		Highlights(play, "Step1", "Joystick");
+		Assert.Equal(0f, Time.timeScale);
+		play.Run("tap Step1", "tap EnergyBar", "tap Button_bombYes", "wait 3");
+		Assert.False(play.Shows("NewGuide") || play.Shows("Panel_bomb"));
+		Assert.Equal((1f, 2), (Time.timeScale, Play.Pref("guide")));
+	}
+
+	[Fact]
 	public void AFinishedTutorialShowsNeitherInTheMenuNorOnTheMap() {
 		Play play = Play.ToMain();
 		Assert.DoesNotContain("Guide", play.Run("list UI Root"));

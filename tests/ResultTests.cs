@@ -71,6 +71,7 @@ public class ResultTests {
 		Assert.False(play.Shows("Panel_revive"));
 		Assert.Equal((10, 1f, hero.maxHP), (Play.Pref("jewel"), Time.timeScale, hero.HP));
 		Assert.True(play.Shows("ShootButton"));
+		Assert.DoesNotMatch(@"\d active", play.Run("wait 2.5", "list Bullet")); // held when it went: no fire till pressed again
 
 		play.Run("wait 5");
 		Die(play);
