@@ -85,7 +85,7 @@ public class FireGun : SimpleShooter {
 			// range -180..180 into 0..7 with the slot centres on the compass points.
 			int charaDir = (int)((tmp + 202.5f) / 45) % 8;
 			movement.animator.SetDirection(charaDir);
-			transform.eulerAngles = transform.eulerAngles;
+			transform.eulerAngles = new Vector3(0, 0, -tmp);
 			movement.lockedTarget = true;
 		}
 
