@@ -171,7 +171,7 @@ public class MainControl : MonoBehaviour
 
                     PlayerPrefs.SetInt("physical", PlayerPrefs.GetInt("physical", 0) - 4);
                     PlayerData.instance.physical = PlayerPrefs.GetInt("physical", 0);
-                    PlayerData.instance.chapter_index = 5;
+                    PlayerData.instance.chapter_index = (int)PlayerData.eChapter.infinite;
                     Constants.targetSence = "Game2D";
                     Application.LoadLevel("Loading");
                 }

@@ -67,7 +67,7 @@ public class StageLoader : MonoBehaviour
 			// Clearing the singleton makes the next access build a fresh GameData from the current
 			// PlayerData.
 			GameData.instance = null;
-			endless = PlayerData.instance.chapter_index == 5;
+			endless = PlayerData.instance.chapter_index == (int)PlayerData.eChapter.infinite;
 
 			GameObject map = Instantiate( ResCache.instance.map ) as GameObject;
 			map.transform.position = Vector3.zero;
