@@ -166,8 +166,8 @@ public class ChapterControl : MonoBehaviour {
 
 				// Safe only because stages past the end of chapterData have their colliders
 				// disabled and never receive clicks.
-				int num = int.Parse(PlayerData.instance.chapterData.Substring(i,1));
-				for (int j = 0; j < num; j++) {
+				int star_num = int.Parse(PlayerData.instance.chapterData.Substring(i,1));
+				for (int j = 0; j < star_num; j++) {
 					sprite_star[j].spriteName = "星星";
 				}
 			}
@@ -179,42 +179,42 @@ public class ChapterControl : MonoBehaviour {
 		StringBuilder sb = new StringBuilder();
 		// Characters with no matching case add nothing.
 		for (int i = 0; i < monster[index].Length; i++) {
-			string a = monster[index].Substring(i,1);
+			string code = monster[index].Substring(i,1);
 			
 
-			if(a == "1"){
+			if(code == "1"){
 				sb.Append("哥布林 ");
-			}else if(a == "2"){
+			}else if(code == "2"){
 				sb.Append("冰冻哥布林 ");
-			}else if(a == "3"){
+			}else if(code == "3"){
 				sb.Append("火焰哥布林 ");
-			}else if(a == "4"){
+			}else if(code == "4"){
 				sb.Append("精英哥布林 ");
-			}else if(a == "5"){
+			}else if(code == "5"){
 				sb.Append("鬼狼 ");
-			}else if(a == "6"){
+			}else if(code == "6"){
 				sb.Append("乌鸦 ");
-			}else if(a == "7"){
+			}else if(code == "7"){
 				sb.Append("毒蜘蛛 ");
-			}else if(a == "8"){
+			}else if(code == "8"){
 				sb.Append("骨刀骷髅 ");
-			}else if(a == "9"){
+			}else if(code == "9"){
 				sb.Append("自爆骷髅 ");
-			}else if(a == "a"){
+			}else if(code == "a"){
 				sb.Append("石头人 ");
-			}else if(a == "b"){
+			}else if(code == "b"){
 				sb.Append("小石头人 ");
-			}else if(a == "c"){
+			}else if(code == "c"){
 				sb.Append("死灵法师 "); 
-			}else if(a == "d"){
+			}else if(code == "d"){
 				sb.Append("Boss哥布林 ");
-			}else if(a == "e"){
+			}else if(code == "e"){
 				sb.Append("Boss鬼狼 ");
-			}else if(a == "f"){
+			}else if(code == "f"){
 				sb.Append("Boss毒蜘蛛 ");
-			}else if(a == "g"){
+			}else if(code == "g"){
 				sb.Append("Boss石头人 ");
-			}else if(a == "h"){
+			}else if(code == "h"){
 				sb.Append("Boss死灵法师 ");
 			}
 

@@ -35,9 +35,9 @@ public class DragControl : UIDragDropItem
             container_parentname = container.transform.parent.name;
 			
 			//放置的地方有装备，销毁原来的
-			DragControl tempdragcontrol = target.GetComponentInChildren<DragControl>();
+			DragControl existingItem = target.GetComponentInChildren<DragControl>();
 
-            if (tempdragcontrol)
+            if (existingItem)
             {
                 // After this Destroy the method still reparents this object below; NGUI Destroy is
                 // deferred, so the object stays usable until the frame ends.
@@ -50,25 +50,25 @@ public class DragControl : UIDragDropItem
                 // ever holds one DragControl.
                 if (container_parentname == "Anchor_kuang01")
                 {
-                    Destroy(tempdragcontrol.gameObject);
+                    Destroy(existingItem.gameObject);
                     Debug.Log("Destroy other");
                     EquipPops();
                 }
                 if (container_parentname == "Anchor_kuang02")
                 {
-                    Destroy(tempdragcontrol.gameObject);
+                    Destroy(existingItem.gameObject);
                     Debug.Log("Destroy other");
                     EquipPops();
                 }
                 if (container_parentname == "Anchor_kuang03")
                 {
-                    Destroy(tempdragcontrol.gameObject);
+                    Destroy(existingItem.gameObject);
                     Debug.Log("Destroy other");
                     EquipPops();
                 }
                 if (container_parentname == "Anchor_kuang04")
                 {
-                    Destroy(tempdragcontrol.gameObject);
+                    Destroy(existingItem.gameObject);
                     Debug.Log("Destroy other");
                     EquipPops();
                 }

@@ -80,12 +80,12 @@ public class FireGun : SimpleShooter {
 		else
 		{
 			Vector3 delta = target.transform.position - player.transform.position;
-			float tmp = Mathf.Atan2(delta.x, delta.y) * Mathf.Rad2Deg;
+			float angle = Mathf.Atan2(delta.x, delta.y) * Mathf.Rad2Deg;
 			// Turns the angle into one of 8 facing slots of 45 degrees; the 202.5 offset moves the
 			// range -180..180 into 0..7 with the slot centres on the compass points.
-			int charaDir = (int)((tmp + 202.5f) / 45) % 8;
+			int charaDir = (int)((angle + 202.5f) / 45) % 8;
 			movement.animator.SetDirection(charaDir);
-			transform.eulerAngles = new Vector3(0, 0, -tmp);
+			transform.eulerAngles = new Vector3(0, 0, -angle);
 			movement.lockedTarget = true;
 		}
 

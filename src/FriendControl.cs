@@ -6,7 +6,7 @@ public class FriendControl : MonoBehaviour {
 	public GameObject[] tab_buttons;
 	
 	private string[] buttonSpriteNames = {"好友申请_顶栏有色", "好友申请_顶栏灰色"};
-	private string[] spriteSpriteNames = {"好友列表.好友删除", "添加好友", "好友申请框"};
+	private string[] backgroundSpriteNames = {"好友列表.好友删除", "添加好友", "好友申请框"};
 	
 	private int tab_index;
 	
@@ -16,7 +16,7 @@ public class FriendControl : MonoBehaviour {
 	public GameObject[] button_delete;
 
 	void Start () {
-		backgroud.spriteName = spriteSpriteNames[0];
+		backgroud.spriteName = backgroundSpriteNames[0];
 		sprite_tab[0].spriteName = buttonSpriteNames[0];
 		
 		foreach (GameObject go in tab_buttons) {
@@ -60,13 +60,13 @@ public class FriendControl : MonoBehaviour {
 				switch(tab_index)
 				{
 				case 0:
-					backgroud.spriteName = spriteSpriteNames[0];
+					backgroud.spriteName = backgroundSpriteNames[0];
 					break;
 				case 1:
-					backgroud.spriteName = spriteSpriteNames[1];
+					backgroud.spriteName = backgroundSpriteNames[1];
 					break;
 				case 2:
-					backgroud.spriteName = spriteSpriteNames[2];
+					backgroud.spriteName = backgroundSpriteNames[2];
 					break;				
 					
 				}

@@ -54,16 +54,16 @@ public class Health : MonoBehaviour
 	/// </summary>
 	private int CalculateDamage( int damage )
 	{
-		float deltaRampage;
+		float rampageFactor;
 		if( pm )
 		{
-			deltaRampage = pm.rampage ? GameData.instance.rampageDamageAddition : 1f;
+			rampageFactor = pm.rampage ? GameData.instance.rampageDamageAddition : 1f;
 		}
 		else
 		{
-			deltaRampage = 1;
+			rampageFactor = 1;
 		}
-		damage = Mathf.CeilToInt( damage * ( 1 + GameData.instance.deltaDamagefactor ) * deltaRampage );
+		damage = Mathf.CeilToInt( damage * ( 1 + GameData.instance.deltaDamagefactor ) * rampageFactor );
 		return damage;
 	}
 

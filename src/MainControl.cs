@@ -21,7 +21,7 @@ public class MainControl : MonoBehaviour
     public UnityEngine.GameObject button_gift;
     public UITweener Tweener_gift;
 
-    private string temp;
+    private string role_sprite;
 
     public static MainControl instance;
 
@@ -113,51 +113,51 @@ public class MainControl : MonoBehaviour
         {
             // Sprite names are stored URL-escaped and compared unescaped. Each gender cycles
             // through looks 1→2→3→1, and an unrecognised name is left unchanged.
-            temp = WWW.UnEscapeURL(PlayerPrefs.GetString("role_sprite", null));
+            role_sprite = WWW.UnEscapeURL(PlayerPrefs.GetString("role_sprite", null));
             if(PlayerPrefs.GetInt("avatar", 0) == 0)
             {
          
-                if (temp == "男1")
+                if (role_sprite == "男1")
                 {
-                    temp = WWW.EscapeURL("男2");
-                    PlayerPrefs.SetString("role_sprite", temp);
+                    role_sprite = WWW.EscapeURL("男2");
+                    PlayerPrefs.SetString("role_sprite", role_sprite);
 
                 }
-                else if (temp == "男2")
+                else if (role_sprite == "男2")
                 {
-                    temp = WWW.EscapeURL("男3");
-                    PlayerPrefs.SetString("role_sprite", temp);
+                    role_sprite = WWW.EscapeURL("男3");
+                    PlayerPrefs.SetString("role_sprite", role_sprite);
 
 
                 }
-                else if (temp == "男3")
+                else if (role_sprite == "男3")
                 {
-                    temp = WWW.EscapeURL("男1");
-                    PlayerPrefs.SetString("role_sprite", temp);
+                    role_sprite = WWW.EscapeURL("男1");
+                    PlayerPrefs.SetString("role_sprite", role_sprite);
 
                 }
             }
             else
             {
               
-                if (temp == "女1")
+                if (role_sprite == "女1")
                 {
-                    temp = WWW.EscapeURL("女2");
-                    PlayerPrefs.SetString("role_sprite", temp);
+                    role_sprite = WWW.EscapeURL("女2");
+                    PlayerPrefs.SetString("role_sprite", role_sprite);
                     
 
                 }
-                else if (temp == "女2")
+                else if (role_sprite == "女2")
                 {
-                    temp = WWW.EscapeURL("女3");
-                    PlayerPrefs.SetString("role_sprite", temp);
+                    role_sprite = WWW.EscapeURL("女3");
+                    PlayerPrefs.SetString("role_sprite", role_sprite);
 
                     
                 }
-                else if(temp == "女3")
+                else if(role_sprite == "女3")
                 {
-                    temp = WWW.EscapeURL("女1");
-                    PlayerPrefs.SetString("role_sprite", temp);
+                    role_sprite = WWW.EscapeURL("女1");
+                    PlayerPrefs.SetString("role_sprite", role_sprite);
                 }
             }
             ReadUserData();

@@ -446,11 +446,11 @@ public class NewGuideControl : MonoBehaviour
         steps[11].SetActive(true);
         tmpParents.Add(objs[13], objs[13].transform.parent);
         objs[13].transform.parent = steps[11].transform;
-        UIWidget[] widgets1 = objs[13].GetComponentsInChildren<UIWidget>();
-        for (int i = 0; i < widgets1.Length; ++i)
+        UIWidget[] widgets = objs[13].GetComponentsInChildren<UIWidget>();
+        for (int i = 0; i < widgets.Length; ++i)
         {
-            widgets1[i].depth = 10;
-            widgets1[i].ParentHasChanged();
+            widgets[i].depth = 10;
+            widgets[i].ParentHasChanged();
         }
 
         UIEventListener.Get(objs[13]).onClick += OnClick;

@@ -31,9 +31,9 @@ public class NoticeControl : MonoBehaviour
                 {
                     JsonData notice = list[i];
                     GameObject item = NGUITools.AddChild(listGrid.gameObject, itemPrefab);
-                    NoticeItem temp = item.GetComponent<NoticeItem>();
-                    temp.label_title.text =notice["title"].ToString();
-                    temp.label_content.text = notice["content"].ToString();
+                    NoticeItem noticeItem = item.GetComponent<NoticeItem>();
+                    noticeItem.label_title.text =notice["title"].ToString();
+                    noticeItem.label_content.text = notice["content"].ToString();
                 }
                 // The grid is repositioned once, after all items are added, so they lay out
                 // together.

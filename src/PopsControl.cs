@@ -263,9 +263,9 @@ public class PopsControl : MonoBehaviour {
 						break;
 				}
 				// An empty slot holds no child with DragControl, and then there is nothing to destroy.
-				DragControl obj = listGrid[i].GetComponentInChildren<DragControl>();
-				if(obj != null)
-					Destroy(obj.gameObject);
+				DragControl equippedItem = listGrid[i].GetComponentInChildren<DragControl>();
+				if(equippedItem != null)
+					Destroy(equippedItem.gameObject);
 				// The shop data is reloaded and the other panel is restored before the equip
 				// labels are rebuilt, so that the labels see the cleared slot.
 				ReadData();

@@ -19,7 +19,7 @@ public class PopsControl2 : MonoBehaviour {
 	public UILabel label_title;
 	public UILabel label_text;
 
-	private int temp;
+	private int pressedIndex;
 	
 	public static PopsControl2 instance;
 
@@ -38,12 +38,12 @@ public class PopsControl2 : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		IsNone ();
-		foreach(GameObject goo in item_button){
-			UIEventListener.Get(goo).onPress=OnPress;
+		foreach(GameObject itemButton in item_button){
+			UIEventListener.Get(itemButton).onPress=OnPress;
 		}
 
-		foreach(GameObject goo2 in button_equip){
-			UIEventListener.Get(goo2).onClick=onClick;
+		foreach(GameObject equipButton in button_equip){
+			UIEventListener.Get(equipButton).onClick=onClick;
 		}
 	}
 	//测试按钮有没有被长按
@@ -56,9 +56,9 @@ public class PopsControl2 : MonoBehaviour {
 		for(int i=0;i<item_button.Length;i++){
 			if(go==item_button[i])
 			{
-				// temp remembers the last pressed item for Update. Every other item is forced out
+				// pressedIndex remembers the last pressed item for Update. Every other item is forced out
 				// of drag mode, so only one drag item is ever shown.
-				temp=i;
+				pressedIndex=i;
 				//显示描述文本
 				label_text.text=text[i];
 				label_title.text=title[i];
@@ -76,13 +76,13 @@ public class PopsControl2 : MonoBehaviour {
 			//1秒长按
 			if(pressTime>=1f)
 			{	
-				drag_item[temp].SetActive(true);
-				item_sprite[temp].SetActive(false);//隐藏显示
+				drag_item[pressedIndex].SetActive(true);
+				item_sprite[pressedIndex].SetActive(false);//隐藏显示
 				isPress=false;
 				pressTime=0;
 			}else if(pressTime<1f){
-				drag_item[temp].SetActive(false);
-				item_sprite[temp].SetActive(true);
+				drag_item[pressedIndex].SetActive(false);
+				item_sprite[pressedIndex].SetActive(true);
 			}
 		}
 	}

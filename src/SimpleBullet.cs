@@ -90,9 +90,9 @@ public class SimpleBullet : MonoBehaviour {
 					break;
 				case 6:
 					// Burning deals a fifth of the hit damage, at least 1; damage 12 gives 2.
-					int val = damage/5;
-					if(val < 1) val = 1;
-					monster.GetComponent<StatusEffects>().SetFireHurt(val, 5);
+					int burnDamage = damage/5;
+					if(burnDamage < 1) burnDamage = 1;
+					monster.GetComponent<StatusEffects>().SetFireHurt(burnDamage, 5);
 					break;
 				}
 				
@@ -124,20 +124,20 @@ public class SimpleBullet : MonoBehaviour {
 	
 	string GetFXName(int type)
 	{
-		string tmp;
+		string fxName;
 		switch(type)
 		{
 		case 5:
-			tmp = "LaserFx";
+			fxName = "LaserFx";
 			break;
 		case 3:
-			tmp = "CrossBowFx";
+			fxName = "CrossBowFx";
 			break;
 		default:
-			tmp = "BulletFx";
+			fxName = "BulletFx";
 			break;
 		}
-		return tmp;
+		return fxName;
 	}
 	
 	protected virtual void OnDead()

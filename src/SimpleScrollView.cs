@@ -133,10 +133,10 @@ public class SimpleScrollView : MonoBehaviour {
 		PlayerData.instance.chapterData = PlayerPrefs.GetString("chapterData","0");
 		// Opens on the page matching saved progress, 13 characters per page. For example, 26
 		// characters gives page 2. Values of 0 or above 5 leave the first page.
-		int a = PlayerData.instance.chapterData.Length / 13 % 13;
+		int savedPage = PlayerData.instance.chapterData.Length / 13 % 13;
 		
 		tp.from = transform.localPosition;
-		switch (a) {
+		switch (savedPage) {
 		case 1:
 			nowIndex += 1;
 			nowIndex = Mathf.Clamp(nowIndex,0,pageCount-1);

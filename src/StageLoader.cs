@@ -239,9 +239,9 @@ public class StageLoader : MonoBehaviour
 	//读取每个批次的怪物信息
 	private void ReadBatch( int index )
 	{
-		JsonData obj = stageJson[index - 1];
-		interval = float.Parse( obj["interval"].ToString() );
-		JsonData monsters = obj["monsters"];
+		JsonData batch = stageJson[index - 1];
+		interval = float.Parse( batch["interval"].ToString() );
+		JsonData monsters = batch["monsters"];
 
 		// The last batch ends differently: it waits for every monster to be cleared and then wins
 		// or restarts.

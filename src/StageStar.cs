@@ -20,8 +20,8 @@ public class StageStar : MonoBehaviour {
 		int length = PlayerData.instance.chapterData.Length;
 		// Stages past the saved progress keep their default star sprites.
 		if(stage_number <= length){
-			int num = int.Parse(PlayerData.instance.chapterData.Substring(stage_number-1,1));
-			for (int i = 0; i < num; i++) {
+			int stars = int.Parse(PlayerData.instance.chapterData.Substring(stage_number-1,1));
+			for (int i = 0; i < stars; i++) {
 				sprite_star[i].spriteName = "星星";
 			}
 		}

@@ -8,8 +8,8 @@ public class Timepiece : MonoBehaviour {
 	public UILabel label;
 	private int temp_index;
 	
-	private string temp_time;
-	private string temp_time2;
+	private string saved_time;
+	private string saved_need_time;
 	
 	private System.DateTime start;
 	private int needTime;
@@ -73,14 +73,14 @@ public class Timepiece : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// This starts a new upgrade. startTime is the duration in seconds as a numeric string, and
+	/// This starts a new upgrade. duration is in seconds, as a numeric string, and
 	/// int.Parse throws on anything else.
 	/// </summary>
-	public void StartTimerFrist(int index,string startTime)
+	public void StartTimerFrist(int index,string duration)
 	{
 		temp_index=index;
-		seconds=int.Parse(startTime);
-		needTime=int.Parse(startTime);
+		seconds=int.Parse(duration);
+		needTime=int.Parse(duration);
 		
 		//记录下来的时间
 		start=System.DateTime.Now;
@@ -88,7 +88,7 @@ public class Timepiece : MonoBehaviour {
 		// The start time is saved with the current culture's DateTime format. StartTimer parses it
 		// back with Convert.ToDateTime, so both steps must use the same culture.
 		string nowString=start.ToString();
-		SaveTime(temp_index,nowString,startTime);
+		SaveTime(temp_index,nowString,duration);
 		// Any running countdown is cancelled first so that two repeats never tick at once.
 		CancelInvoke("UpdateTime");
 		InvokeRepeating("UpdateTime",0,rate);
@@ -104,9 +104,9 @@ public class Timepiece : MonoBehaviour {
 			return;
 		
 		GetTime(temp_index);
-		needTime=int.Parse(temp_time2);
-		seconds=int.Parse(temp_time2);
-		System.DateTime oldTime=System.Convert.ToDateTime(temp_time);
+		needTime=int.Parse(saved_need_time);
+		seconds=int.Parse(saved_need_time);
+		System.DateTime oldTime=System.Convert.ToDateTime(saved_time);
 		start=oldTime;
 		
 		CancelInvoke("UpdateTime");
@@ -200,16 +200,16 @@ public class Timepiece : MonoBehaviour {
 		Debug.Log("计时index is "+temp_index);
 	}
 
-	void SaveTime(int index,string nowString,string startTime){
+	void SaveTime(int index,string nowString,string duration){
 		
 		PlayerPrefs.SetInt("Upgrading_"+(index+1),1);
 		PlayerPrefs.SetString("Upgrading_"+(index+1)+"_time",nowString);
-		PlayerPrefs.SetString("Upgrading_"+(index+1)+"_NeedTime",startTime);
+		PlayerPrefs.SetString("Upgrading_"+(index+1)+"_NeedTime",duration);
 		PlayerPrefs.SetInt("Upgrading_"+(index+1)+"_Actived",1);
 	}
 	
 	void GetTime(int index){
-		temp_time=PlayerPrefs.GetString("Upgrading_"+(index+1)+"_time",null);
-		temp_time2=PlayerPrefs.GetString("Upgrading_"+(index+1)+"_NeedTime",null);
+		saved_time=PlayerPrefs.GetString("Upgrading_"+(index+1)+"_time",null);
+		saved_need_time=PlayerPrefs.GetString("Upgrading_"+(index+1)+"_NeedTime",null);
 	}
 }

@@ -16,11 +16,11 @@ public class Tk2dNumber : MonoBehaviour {
 		
 		// Counts decimal digits: 345 gives 3. The log is only defined for num of 1 or more.
 		int len = (int)Mathf.Log10(num) + 1;
-		int[] tmp = new int[len];
+		int[] digits = new int[len];
 		for(int i = 0; i < len; i++)
 		{
 			// Takes digits from the left: for 345 this gives 3, 4 and 5.
-			tmp[i] = (num / (int)Mathf.Pow(10, len - i -1)) % 10;
+			digits[i] = (num / (int)Mathf.Pow(10, len - i -1)) % 10;
 		}
 		for(int i = 0; i < sprites.Length; i++)
 		{
@@ -28,7 +28,7 @@ public class Tk2dNumber : MonoBehaviour {
 			if(i < len)
 			{
 				sprites[i].gameObject.SetActive(true);
-				sprites[i].SetSprite("r" + tmp[i]);
+				sprites[i].SetSprite("r" + digits[i]);
 			}
 			else
 			{

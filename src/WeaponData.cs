@@ -39,13 +39,13 @@ public class WeaponData
 			// saved level.
 			level = GetLevelById(1);
 		}
-		int[] tmp1;
+		int[] damages;
 		switch(id)
 		{
 		case 1:
-			tmp1 = new int[16]{4, 5, 6, 7, 8, 10, 12, 14, 17, 20, 23, 26, 30, 34, 38, 42};
-			level = Mathf.Clamp(level, 0, tmp1.Length - 1);
-			data.damage = tmp1[level];
+			damages = new int[16]{4, 5, 6, 7, 8, 10, 12, 14, 17, 20, 23, 26, 30, 34, 38, 42};
+			level = Mathf.Clamp(level, 0, damages.Length - 1);
+			data.damage = damages[level];
 			
 			data.limitBullet = 20;
 			data.reloadTime = 2;
@@ -54,23 +54,23 @@ public class WeaponData
 			data.bulletSpeed = 30;
 			break;
 		case 2:
-			tmp1 = new int[16]{8, 10, 12, 14, 16, 18, 20, 22, 24, 26, 28, 30, 32, 34, 36, 40};
-			level = Mathf.Clamp(level, 0, tmp1.Length - 1);
-			data.damage = tmp1[level];
+			damages = new int[16]{8, 10, 12, 14, 16, 18, 20, 22, 24, 26, 28, 30, 32, 34, 36, 40};
+			level = Mathf.Clamp(level, 0, damages.Length - 1);
+			data.damage = damages[level];
 			
 			data.limitBullet = 6;
-			float[] tmp3 = new float[4]{3, 2, 1.5f, 1};
+			float[] reloadTimes = new float[4]{3, 2, 1.5f, 1};
 			// One entry per 4 levels: levels 0 to 3 reload in 3 and levels 12 to 15 in 1. Indexing
 			// uses the clamped level, so the last entry is reached.
-			data.reloadTime = tmp3[level / 4];
+			data.reloadTime = reloadTimes[level / 4];
 			
 			data.rate = 1;
 			data.bulletSpeed = 30;
 			break;
 		case 3:
-			tmp1 = new int[20]{1, 2, 3, 4, 5, 6, 7, 8, 10, 12, 14, 16, 20, 22, 24, 26, 30, 33, 36, 40};
-			level = Mathf.Clamp(level, 0, tmp1.Length - 1);
-			data.damage = tmp1[level];
+			damages = new int[20]{1, 2, 3, 4, 5, 6, 7, 8, 10, 12, 14, 16, 20, 22, 24, 26, 30, 33, 36, 40};
+			level = Mathf.Clamp(level, 0, damages.Length - 1);
+			data.damage = damages[level];
 			
 			data.limitBullet = 0;
 			data.reloadTime = 0;
@@ -79,9 +79,9 @@ public class WeaponData
 			data.bulletSpeed = 30;
 			break;
 		case 4:
-			tmp1 = new int[20]{4, 5, 6, 7, 8, 10, 12, 14, 17, 20, 23, 26, 30, 34, 38, 42, 47, 52, 57, 62};
-			level = Mathf.Clamp(level, 0, tmp1.Length - 1);
-			data.damage = tmp1[level];
+			damages = new int[20]{4, 5, 6, 7, 8, 10, 12, 14, 17, 20, 23, 26, 30, 34, 38, 42, 47, 52, 57, 62};
+			level = Mathf.Clamp(level, 0, damages.Length - 1);
+			data.damage = damages[level];
 			
 			data.limitBullet = 30;
 			data.reloadTime = 2;
@@ -90,9 +90,9 @@ public class WeaponData
 			data.bulletSpeed = 30;
 			break;
 		case 5:
-			tmp1 = new int[20]{4, 5, 6, 7, 8, 10, 12, 14, 22, 25, 28, 31, 35, 39, 43, 48, 57, 62, 67, 72};
-			level = Mathf.Clamp(level, 0, tmp1.Length - 1);
-			data.damage = tmp1[level];
+			damages = new int[20]{4, 5, 6, 7, 8, 10, 12, 14, 22, 25, 28, 31, 35, 39, 43, 48, 57, 62, 67, 72};
+			level = Mathf.Clamp(level, 0, damages.Length - 1);
+			data.damage = damages[level];
 			
 			data.limitBullet = 15;
 			data.reloadTime = 2;
@@ -101,25 +101,25 @@ public class WeaponData
 			data.bulletSpeed = 30;
 			break;
 		case 6:
-			tmp1 = new int[20]{4, 5, 6, 7, 8, 9, 10, 11, 13, 15, 17, 19, 22, 25, 28, 31, 35, 40, 45, 50};
-			level = Mathf.Clamp(level, 0, tmp1.Length - 1);
-			data.damage = tmp1[level];
+			damages = new int[20]{4, 5, 6, 7, 8, 9, 10, 11, 13, 15, 17, 19, 22, 25, 28, 31, 35, 40, 45, 50};
+			level = Mathf.Clamp(level, 0, damages.Length - 1);
+			data.damage = damages[level];
 			
 			data.limitBullet = 100;
 			
 			// 炸弹消耗和补充
 			data.energeConsume = 10;
-			int[] tmp2 = new int[5]{10, 10, 15, 25, 40};
+			int[] reloadSpeeds = new int[5]{10, 10, 15, 25, 40};
 			// Refill per second by tier of 4 levels; level 19 uses index 4, so 40.
-			data.reloadSpeed = tmp2[level / 4];
+			data.reloadSpeed = reloadSpeeds[level / 4];
 			
 			data.rate = 1;
 			data.bulletSpeed = 100;
 			break;
 		case 7:
-			tmp1 = new int[20]{4, 5, 6, 7, 9, 11, 13, 15, 17, 20, 23, 26, 30, 34, 38, 42, 47, 52, 57, 62};
-			level = Mathf.Clamp(level, 0, tmp1.Length - 1);
-			data.damage = tmp1[level];
+			damages = new int[20]{4, 5, 6, 7, 9, 11, 13, 15, 17, 20, 23, 26, 30, 34, 38, 42, 47, 52, 57, 62};
+			level = Mathf.Clamp(level, 0, damages.Length - 1);
+			data.damage = damages[level];
 			
 			data.limitBullet = 10;
 			data.reloadTime = 3;
@@ -129,23 +129,23 @@ public class WeaponData
 			data.bulletDistance = 30;
 			break;
 		case 8:
-			tmp1 = new int[24]{10, 15, 20, 25, 30, 35, 40, 45, 55, 65, 75, 85, 95, 105, 115, 125, 140, 155, 170, 185, 205, 225, 245, 265};
-			level = Mathf.Clamp(level, 0, tmp1.Length - 1);
-			data.damage = tmp1[level];
+			damages = new int[24]{10, 15, 20, 25, 30, 35, 40, 45, 55, 65, 75, 85, 95, 105, 115, 125, 140, 155, 170, 185, 205, 225, 245, 265};
+			level = Mathf.Clamp(level, 0, damages.Length - 1);
+			data.damage = damages[level];
 			
 			data.limitBullet = 300;
-			tmp3 = new float[6]{5, 5, 4, 4, 3, 2};
+			reloadTimes = new float[6]{5, 5, 4, 4, 3, 2};
 			// Six tiers cover the 24 levels; tier 5, levels 20 to 23, reloads in 2.
-			data.reloadTime = tmp3[level / 4];
+			data.reloadTime = reloadTimes[level / 4];
 			
 			data.rate = 10;
 			data.bulletSpeed = 30;
 			data.bulletDistance = 100;
 			break;
 		case 9:
-			tmp1 = new int[24]{10, 15, 20, 25, 30, 35, 40, 45, 55, 65, 75, 85, 95, 105, 115, 125, 140, 155, 170, 185, 205, 225, 245, 265};
-			level = Mathf.Clamp(level, 0, tmp1.Length - 1);
-			data.damage = tmp1[level];
+			damages = new int[24]{10, 15, 20, 25, 30, 35, 40, 45, 55, 65, 75, 85, 95, 105, 115, 125, 140, 155, 170, 185, 205, 225, 245, 265};
+			level = Mathf.Clamp(level, 0, damages.Length - 1);
+			data.damage = damages[level];
 			
 			data.limitBullet = 5;
 			data.reloadTime = 2;

@@ -87,7 +87,7 @@ public class WeaponDataControl : MonoBehaviour {
     /// <summary>
     /// Scratch index into the stat tables, shared by every case in UpdataLabel.
     /// </summary>
-    private int temp;
+    private int statIndex;
 
     /// <summary>
     /// Recommendation markers; each one is hidden once its weapon reaches rank 0 or above.
@@ -316,10 +316,10 @@ public class WeaponDataControl : MonoBehaviour {
         {
                 //.......步枪
             case 0:
-                temp = PlayerData.instance.weapon_1 + 2;
-                label_now[0].text = weapon1_line1[temp]; label_next[0].text = weapon1_line1[temp + 1]; 
-                label_now[1].text = weapon1_line2[temp]; label_next[1].text = weapon1_line2[temp + 1]; 
-                label_now[2].text = weapon1_line3[temp]; label_next[2].text = weapon1_line3[temp + 1];
+                statIndex = PlayerData.instance.weapon_1 + 2;
+                label_now[0].text = weapon1_line1[statIndex]; label_next[0].text = weapon1_line1[statIndex + 1]; 
+                label_now[1].text = weapon1_line2[statIndex]; label_next[1].text = weapon1_line2[statIndex + 1]; 
+                label_now[2].text = weapon1_line3[statIndex]; label_next[2].text = weapon1_line3[statIndex + 1];
                 // Frames must be reset before the band checks run, otherwise a frame from the
                 // previous selection would stay lit.
                 IntSprite_kuang();
@@ -340,12 +340,12 @@ public class WeaponDataControl : MonoBehaviour {
                 break;
             //............. 转轮枪
             case 1:
-                temp = PlayerData.instance.weapon_2 + 2;
-                label_now[0].text = weapon2_line1[temp]; label_next[0].text = weapon2_line1[temp + 1];
-                label_now[1].text = weapon2_line2[temp]; label_next[1].text = weapon2_line2[temp + 1];
+                statIndex = PlayerData.instance.weapon_2 + 2;
+                label_now[0].text = weapon2_line1[statIndex]; label_next[0].text = weapon2_line1[statIndex + 1];
+                label_now[1].text = weapon2_line2[statIndex]; label_next[1].text = weapon2_line2[statIndex + 1];
                 // The revolver reuses the rifle's percentage table, so both weapons show the same
                 // third-column values at the same rank.
-                label_now[2].text = weapon1_line3[temp]; label_next[2].text = weapon1_line3[temp + 1];
+                label_now[2].text = weapon1_line3[statIndex]; label_next[2].text = weapon1_line3[statIndex + 1];
                 IntSprite_kuang();
                 if (PlayerData.instance.weapon_2 <= 7)
                 {
@@ -362,10 +362,10 @@ public class WeaponDataControl : MonoBehaviour {
                 break;
             //........连弩
             case 2:
-                temp = PlayerData.instance.weapon_3 + 2;
-                label_now[0].text = weapon3_line1[temp]; label_next[0].text = weapon3_line1[temp + 1];
-                label_now[1].text = weapon3_line2[temp]; label_next[1].text = weapon3_line2[temp + 1];
-                label_now[2].text = weapon3_line3[temp]; label_next[2].text = weapon3_line3[temp + 1];
+                statIndex = PlayerData.instance.weapon_3 + 2;
+                label_now[0].text = weapon3_line1[statIndex]; label_next[0].text = weapon3_line1[statIndex + 1];
+                label_now[1].text = weapon3_line2[statIndex]; label_next[1].text = weapon3_line2[statIndex + 1];
+                label_now[2].text = weapon3_line3[statIndex]; label_next[2].text = weapon3_line3[statIndex + 1];
                 IntSprite_kuang();
                 if (PlayerData.instance.weapon_3 <= 7)
                 {
@@ -386,10 +386,10 @@ public class WeaponDataControl : MonoBehaviour {
                 break;
             //.........冲锋枪
             case 3:
-                temp = PlayerData.instance.weapon_4 + 2;
-                label_now[0].text = weapon4_line1[temp]; label_next[0].text = weapon4_line1[temp + 1];
-                label_now[1].text = weapon4_line2[temp]; label_next[1].text = weapon4_line2[temp + 1];
-                label_now[2].text = weapon4_line3[temp]; label_next[2].text = weapon4_line3[temp + 1];
+                statIndex = PlayerData.instance.weapon_4 + 2;
+                label_now[0].text = weapon4_line1[statIndex]; label_next[0].text = weapon4_line1[statIndex + 1];
+                label_now[1].text = weapon4_line2[statIndex]; label_next[1].text = weapon4_line2[statIndex + 1];
+                label_now[2].text = weapon4_line3[statIndex]; label_next[2].text = weapon4_line3[statIndex + 1];
                 IntSprite_kuang();
                 if (PlayerData.instance.weapon_4 <= 7)
                 {
@@ -410,11 +410,11 @@ public class WeaponDataControl : MonoBehaviour {
                 break;
             //.......霰弹枪
             case 4:
-                temp = PlayerData.instance.weapon_5 + 2;
-                label_now[0].text = weapon5_line1[temp]; label_next[0].text = weapon5_line1[temp + 1];
+                statIndex = PlayerData.instance.weapon_5 + 2;
+                label_now[0].text = weapon5_line1[statIndex]; label_next[0].text = weapon5_line1[statIndex + 1];
                 // The shotgun takes its second and third columns from the submachine gun's tables.
-                label_now[1].text = weapon4_line2[temp]; label_next[1].text = weapon4_line2[temp + 1];
-                label_now[2].text = weapon4_line3[temp]; label_next[2].text = weapon4_line3[temp + 1];
+                label_now[1].text = weapon4_line2[statIndex]; label_next[1].text = weapon4_line2[statIndex + 1];
+                label_now[2].text = weapon4_line3[statIndex]; label_next[2].text = weapon4_line3[statIndex + 1];
                 IntSprite_kuang();
                 if (PlayerData.instance.weapon_5 <= 7)
                 {
@@ -435,12 +435,12 @@ public class WeaponDataControl : MonoBehaviour {
                 break;
             //.........巴洛格喷火枪
             case 5:
-                temp = PlayerData.instance.weapon_6 + 2;
-                label_now[0].text = weapon6_line1[temp]; label_next[0].text = weapon6_line1[temp + 1];
+                statIndex = PlayerData.instance.weapon_6 + 2;
+                label_now[0].text = weapon6_line1[statIndex]; label_next[0].text = weapon6_line1[statIndex + 1];
                 // The flamethrower has no value for the second stat, so both columns are fixed to
                 // "-".
                 label_now[1].text ="-"; label_next[1].text ="-";
-                label_now[2].text = weapon6_line3[temp]; label_next[2].text = weapon6_line3[temp + 1];
+                label_now[2].text = weapon6_line3[statIndex]; label_next[2].text = weapon6_line3[statIndex + 1];
                 IntSprite_kuang();
                 if (PlayerData.instance.weapon_6 <= 7)
                 {
@@ -461,10 +461,10 @@ public class WeaponDataControl : MonoBehaviour {
                 break;
             //..........榴弹枪
             case 6:
-                temp = PlayerData.instance.weapon_7 + 2;
-                label_now[0].text = weapon7_line1[temp]; label_next[0].text = weapon7_line1[temp + 1];
-                label_now[1].text = weapon7_line2[temp]; label_next[1].text = weapon7_line2[temp + 1];
-                label_now[2].text = weapon6_line3[temp]; label_next[2].text = weapon6_line3[temp + 1];
+                statIndex = PlayerData.instance.weapon_7 + 2;
+                label_now[0].text = weapon7_line1[statIndex]; label_next[0].text = weapon7_line1[statIndex + 1];
+                label_now[1].text = weapon7_line2[statIndex]; label_next[1].text = weapon7_line2[statIndex + 1];
+                label_now[2].text = weapon6_line3[statIndex]; label_next[2].text = weapon6_line3[statIndex + 1];
                 IntSprite_kuang();
                 if (PlayerData.instance.weapon_7 <= 7)
                 {
@@ -485,10 +485,10 @@ public class WeaponDataControl : MonoBehaviour {
                 break;
             //..........重型机枪
             case 7:
-                temp = PlayerData.instance.weapon_8 + 2;
-                label_now[0].text = weapon8_line1[temp]; label_next[0].text = weapon8_line1[temp + 1];
-                label_now[1].text = weapon8_line2[temp]; label_next[1].text = weapon8_line2[temp + 1];
-                label_now[2].text = weapon8_line3[temp]; label_next[2].text = weapon8_line3[temp + 1];
+                statIndex = PlayerData.instance.weapon_8 + 2;
+                label_now[0].text = weapon8_line1[statIndex]; label_next[0].text = weapon8_line1[statIndex + 1];
+                label_now[1].text = weapon8_line2[statIndex]; label_next[1].text = weapon8_line2[statIndex + 1];
+                label_now[2].text = weapon8_line3[statIndex]; label_next[2].text = weapon8_line3[statIndex + 1];
                 IntSprite_kuang();
                 if (PlayerData.instance.weapon_8 <= 7)
                 {
@@ -513,12 +513,12 @@ public class WeaponDataControl : MonoBehaviour {
                 break;
             //...........激光枪
             case 8:
-                temp = PlayerData.instance.weapon_9 + 2;
+                statIndex = PlayerData.instance.weapon_9 + 2;
                 // The laser gun shares the heavy machine gun's damage and percentage tables but
                 // has its own second-stat table.
-                label_now[0].text = weapon8_line1[temp]; label_next[0].text = weapon8_line1[temp + 1];
-                label_now[1].text = weapon9_line2[temp]; label_next[1].text = weapon9_line2[temp + 1];
-                label_now[2].text = weapon8_line3[temp]; label_next[2].text = weapon8_line3[temp + 1];
+                label_now[0].text = weapon8_line1[statIndex]; label_next[0].text = weapon8_line1[statIndex + 1];
+                label_now[1].text = weapon9_line2[statIndex]; label_next[1].text = weapon9_line2[statIndex + 1];
+                label_now[2].text = weapon8_line3[statIndex]; label_next[2].text = weapon8_line3[statIndex + 1];
                 IntSprite_kuang();
                 if (PlayerData.instance.weapon_9 <= 7)
                 {
