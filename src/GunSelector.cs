@@ -46,13 +46,12 @@ public class GunSelector : MonoBehaviour {
 	/// Returns the first prefab whose name matches exactly, or null when none does.
 	/// </summary>
 	GameObject getGunByName(string name){
-		GameObject go = null;
 		foreach(GameObject item in guns){
 			if(name == item.name){
 				return item;
 			}
 		}
-		return go;
+		return null;
 	}
 
 	public void ChooseGun(){

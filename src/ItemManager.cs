@@ -24,21 +24,21 @@ public class ItemManager : MonoBehaviour
 	/// </summary>
 	private void ReadData()
 	{
-		PlayerData.instance.pops_1 = (int)PlayerPrefs.GetInt( "pops_1", 0 );
-		PlayerData.instance.pops_2 = (int)PlayerPrefs.GetInt( "pops_2", 0 );
-		PlayerData.instance.pops_3 = (int)PlayerPrefs.GetInt( "pops_3", 0 );
-		PlayerData.instance.pops_4 = (int)PlayerPrefs.GetInt( "pops_4", 0 );
-		PlayerData.instance.pops_5 = (int)PlayerPrefs.GetInt( "pops_5", 0 );
-		PlayerData.instance.pops_6 = (int)PlayerPrefs.GetInt( "pops_6", 0 );
-		PlayerData.instance.pops_7 = (int)PlayerPrefs.GetInt( "pops_7", 0 );
-		PlayerData.instance.pops_8 = (int)PlayerPrefs.GetInt( "pops_8", 0 );
-		PlayerData.instance.pops_9 = (int)PlayerPrefs.GetInt( "pops_9", 0 );
-		PlayerData.instance.pops_10 = (int)PlayerPrefs.GetInt( "pops_10", 0 );
+		PlayerData.instance.pops_1 = PlayerPrefs.GetInt( "pops_1", 0 );
+		PlayerData.instance.pops_2 = PlayerPrefs.GetInt( "pops_2", 0 );
+		PlayerData.instance.pops_3 = PlayerPrefs.GetInt( "pops_3", 0 );
+		PlayerData.instance.pops_4 = PlayerPrefs.GetInt( "pops_4", 0 );
+		PlayerData.instance.pops_5 = PlayerPrefs.GetInt( "pops_5", 0 );
+		PlayerData.instance.pops_6 = PlayerPrefs.GetInt( "pops_6", 0 );
+		PlayerData.instance.pops_7 = PlayerPrefs.GetInt( "pops_7", 0 );
+		PlayerData.instance.pops_8 = PlayerPrefs.GetInt( "pops_8", 0 );
+		PlayerData.instance.pops_9 = PlayerPrefs.GetInt( "pops_9", 0 );
+		PlayerData.instance.pops_10 = PlayerPrefs.GetInt( "pops_10", 0 );
 
-		PlayerData.instance.pops_kuang1 = (int)PlayerPrefs.GetInt( "pops_kuang1", 0 );
-		PlayerData.instance.pops_kuang2 = (int)PlayerPrefs.GetInt( "pops_kuang2", 0 );
-		PlayerData.instance.pops_kuang3 = (int)PlayerPrefs.GetInt( "pops_kuang3", 0 );
-		PlayerData.instance.pops_kuang4 = (int)PlayerPrefs.GetInt( "pops_kuang4", 0 );
+		PlayerData.instance.pops_kuang1 = PlayerPrefs.GetInt( "pops_kuang1", 0 );
+		PlayerData.instance.pops_kuang2 = PlayerPrefs.GetInt( "pops_kuang2", 0 );
+		PlayerData.instance.pops_kuang3 = PlayerPrefs.GetInt( "pops_kuang3", 0 );
+		PlayerData.instance.pops_kuang4 = PlayerPrefs.GetInt( "pops_kuang4", 0 );
 
 
 	}

@@ -242,7 +242,7 @@ public class PlayerManager : MonoBehaviour {
 	{
 		bodySprite.color = Color.white;
 		deltaSpeeds[1] = 0;
-		UpdateSpeed();;
+		UpdateSpeed();
 		rampage = false;
 		// Despawns the single stored effect, so this should follow exactly one SetRampage call.
 		PoolManager.Pools["FX"].Despawn(rampageFx);

@@ -300,8 +300,7 @@ public class PopsControl : MonoBehaviour {
 		}
 		// Unlike a click on a slot, this removal does not reload data or rebuild the equip labels,
 		// so the caller has to refresh them if they are needed.
-		GameObject obj = (listGrid[kuang].GetComponentInChildren<DragControl>()).gameObject;
-		Destroy(obj);
+		Destroy(listGrid[kuang].GetComponentInChildren<DragControl>().gameObject);
 		MediaPlayer.instance.PlaySound("Complete");
 	}
 	/// <summary>

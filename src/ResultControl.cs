@@ -69,7 +69,7 @@ public class ResultControl : MonoBehaviour {
 			stuffSprite.MakePixelPerfect();
 			resultlabels[4].text = "x"+jewelCount;
             resultlabels[2].text = DataManager.instance.gold.ToString();
-            resultlabels[5].text = GameData.instance.levelExp.ToString(); ;
+            resultlabels[5].text = GameData.instance.levelExp.ToString();
 
 			// Buttons stay hidden until the experience bar and stars have finished, and
 			// ShowButtons turns them back on.
@@ -103,7 +103,7 @@ public class ResultControl : MonoBehaviour {
             // Integer maths, e.g. 30 seconds gives 1 + 60 + 10*10/10 = 71 experience and 1 + 60 +
             // 100/20 = 66 gold.
             GameData.instance.levelExp = 1 + time * 2 + (time / 3) * (time / 3) / 10;
-            resultlabels[5].text = GameData.instance.levelExp.ToString(); ;
+            resultlabels[5].text = GameData.instance.levelExp.ToString();
             float expAdditon = 1f + PlayerData.instance.addition_2 * 0.5f * PlayerData.instance.addition_2time == 0 ? 0 : 1;
             GameData.instance.levelExp = (int)(GameData.instance.levelExp * expAdditon);
             Debug.Log("expAdditon = " + expAdditon);

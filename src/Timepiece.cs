@@ -106,8 +106,7 @@ public class Timepiece : MonoBehaviour {
 		GetTime(temp_index);
 		needTime=int.Parse(saved_need_time);
 		seconds=int.Parse(saved_need_time);
-		System.DateTime oldTime=System.Convert.ToDateTime(saved_time);
-		start=oldTime;
+		start=System.Convert.ToDateTime(saved_time);
 		
 		CancelInvoke("UpdateTime");
 		InvokeRepeating("UpdateTime",0,rate);
