@@ -41,7 +41,7 @@ public class WeaponDataControl : MonoBehaviour {
 
     /// <summary>
     /// Longer tables allow more ranks: with 23 entries the highest rank that still has a "next"
-    /// entry is 20, since 20 + 2 + 1 = 23 - 1 + 1 is the last index.
+    /// entry is 19, since 19 + 2 + 1 = 22 is the last index.
     /// </summary>
     private string[] weapon3_line1 = {"-","-","1","2","3","4","5","6","7","8","10","12","14","16","20","22","24","26",
                                  "30","33","36","40","-"};
@@ -71,7 +71,7 @@ public class WeaponDataControl : MonoBehaviour {
                                  "3秒","3秒","3秒","3秒","3秒","3秒","3秒","3秒","-"};
 
     /// <summary>
-    /// These 28-entry tables are also used for weapon 9's damage and percentage columns, so their
+    /// These 27-entry tables are also used for weapon 9's damage and percentage columns, so their
     /// length sets the rank ceiling for both weapons 8 and 9.
     /// </summary>
     private string[] weapon8_line1 = {"-","-","10","15","20","25","30","35","40","45","55","65","75","85","96","105",

@@ -75,7 +75,7 @@ public class WeaponUpgrade : MonoBehaviour {
 	/// Fills the confirmation panel for a timed upgrade. The ranges pick which material count is
 	/// shown next to the cost: 0-2 material_1, 3-6 material_4, 7-10 material_2, 11-14 material_5,
 	/// 15-22 material_3. Levels 0-6 compare against gold and 7 and up against jewel. A level
-	/// outside 0..22 builds no new array, so the panel gets the previous arg.
+	/// above 22 builds no new array, so the panel gets the previous arg.
 	/// </summary>
 	public void Upgrade(int index, int weapon_level)
 	{

@@ -6,7 +6,7 @@ using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17 and 18, the battle: batches, moving, shooting, monsters, items, energy, bomb, rampage, pause.
+// The battle: batches, moving, shooting, monsters, items, energy, bomb, rampage, pause.
 public class BattleTests {
 
 	// A registered player (rifle at level 0, all stages open) goes from the menu into stage n.

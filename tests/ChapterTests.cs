@@ -6,7 +6,7 @@ using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 and 16: the chapter map, and loading a stage into battle.
+// The chapter map, and loading a stage into battle.
 public class ChapterTests {
 
 	[Fact]

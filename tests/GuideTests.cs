@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 14, the chapter map's tutorial and job 22: a new player's tutorials (guide 0), the starter
+// The chapter map's tutorial and a new player's tutorials (guide 0), the starter
 // reward after the first battle (guide 2), and none once they are done (guide 1).
 public class GuideTests {
 

@@ -6,7 +6,7 @@ using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2, 3, 4, 11, 12, 13: the main menu, its mode buttons, character sheet, tabs, gift packs, notices.
+// The main menu, its mode buttons, character sheet, tabs, gift packs, notices.
 public class MenuTests {
 
 	static string Look() => WWW.UnEscapeURL(PlayerPrefs.GetString("role_sprite"));

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 19-21, the battle's end: a won stage's results and save, a loss with and without reviving,
+// The battle's end: a won stage's results and save, a loss with and without reviving,
 // the endless mode's repeating rounds and time-based rewards.
 public class ResultTests {
 

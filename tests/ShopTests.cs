@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 7-10: the bag's items, talents, boosts and materials tabs.
+// The bag's items, talents, boosts and materials tabs.
 public class ShopTests {
 
 	static Play Open(string tab, params (string, object)[] saved) {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1: the first start seeds the purse and sends a new player through Register to the main menu.
+// The first start seeds the purse and sends a new player through Register to the main menu.
 public class StartTests {
 
 	[Fact]

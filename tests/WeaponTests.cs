@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 and 6: the weapon panel in the bag (unlock, buy, equip, stats, frames; timed upgrades).
+// The weapon panel in the bag (unlock, buy, equip, stats, frames; timed upgrades).
 public class WeaponTests {
 
 	static string Ago(double seconds) => DateTime.Now.AddSeconds(-seconds).ToString();  // as Timepiece saves it
