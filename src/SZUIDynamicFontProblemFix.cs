@@ -6,7 +6,7 @@ public class SZUIDynamicFontProblemFix : MonoBehaviour
     // If you want to use Chinese, you should choose a font that includes 中文 (Simplified Chinese)  
     public Font font;
     
-    // You should put Chinese 3500 的 的Prefab 的 Character 楞次定律 楞次 into it
+    // You should put the 3500 common Chinese characters into it
     public TextAsset text;
  
     static SZUIDynamicFontProblemFix inst;
