@@ -129,7 +129,7 @@ public class GameControl : MonoBehaviour {
 	/// <param name="max">最大距离</param>
 	/// <param name="min">最小距离</param>
 	public GameObject GetNearest(Vector3 to, float max, float min){
-		Monster o = null;
+		Monster nearest = null;
 		//寻找最近的
 		float d;
 		for(int i=0; i<list.Count; i++){
@@ -139,11 +139,11 @@ public class GameControl : MonoBehaviour {
 				continue;
 			}
 			if (d < max){
-				o = m;
+				nearest = m;
 				max = d;
 			}
 		}
-		return  o == null? null: o.body.gameObject;
+		return  nearest == null? null: nearest.body.gameObject;
 	}
 	/// <summary>
 	/// 查找是否含有怪物

@@ -9,7 +9,7 @@ public class GiftControl : MonoBehaviour {
 	public UISprite sprite_gift;
 	public GameObject button_buy;
 	
-	private string[] name = {"新手入门包", "勇者无敌包", "至尊无双包", "功成名就包"};
+	private string[] _names = {"新手入门包", "勇者无敌包", "至尊无双包", "功成名就包"};
 	private string[] _contents = {"30宝石、1000金币", "90宝石、4000金币", "180宝石、10000金币", "重型机枪、激光枪、1000宝石、每种材料各10个、30W金币"};
 	private string[] _price = {"3", "8", "15", "188"};
 	
@@ -32,7 +32,7 @@ public class GiftControl : MonoBehaviour {
 			{	
 				index = i;
 				sprite_gift.spriteName = "lph" + (i+1);
-				label_gift[1].text = name[i];
+				label_gift[1].text = _names[i];
 				label_gift[2].text = _contents[i];
 				label_gift[3].text = "价格: " + _price[i] + " RMB";
 			}

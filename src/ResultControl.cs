@@ -130,10 +130,10 @@ public class ResultControl : MonoBehaviour {
 
         while(i<8){
             Vector3 pos = new Vector3(Random.Range(-300,300), Random.Range(-200, 200), 0f);
-            var f = PathologicalGames.PoolManager.Pools["FX"].Spawn(PathologicalGames.PoolManager.Pools["FX"].prefabs["Fireworks"]);
-            f.parent = transform;
-            f.localPosition = pos;
-            f.localScale = Vector3.one;
+            var firework = PathologicalGames.PoolManager.Pools["FX"].Spawn(PathologicalGames.PoolManager.Pools["FX"].prefabs["Fireworks"]);
+            firework.parent = transform;
+            firework.localPosition = pos;
+            firework.localScale = Vector3.one;
             yield return new WaitForSeconds(0.5f); 
             i++;
         }
@@ -209,11 +209,11 @@ public class ResultControl : MonoBehaviour {
 		}else{
 			//星星更新
 			char star = '1';
-			float t = GameControl.instance.selfHP.value;
-			if(t >= 0.5f && t < 0.9f) {
+			float hp = GameControl.instance.selfHP.value;
+			if(hp >= 0.5f && hp < 0.9f) {
                 star = '2';
 
-            }else if(t >= 0.9f){
+            }else if(hp >= 0.9f){
                 star = '3';     
             }
 			int starCount = star-'0';
@@ -230,9 +230,9 @@ public class ResultControl : MonoBehaviour {
 			if(progress.Length < length){
 				Debug.Log("progress.Length < length");
 			}else{
-				char[] cc = progress.ToCharArray();
-				cc[length-1] = star;//修改某位
-				progress = new string(cc);
+				char[] digits = progress.ToCharArray();
+				digits[length-1] = star;//修改某位
+				progress = new string(digits);
 				if(progress.Length == length){
 					progress += '0';//增长0
 				}

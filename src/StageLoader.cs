@@ -296,7 +296,7 @@ public class StageLoader : MonoBehaviour
 		// The upper bound is exclusive, so this gives 1..5 monsters, which is never more than the
 		// 8 spawn points.
 		int monsterNum = Random.Range( 1, 6 );
-		int[] arr = { 0, 1, 2, 3, 4, 5, 6, 7 };
+		int[] freePoints = { 0, 1, 2, 3, 4, 5, 6, 7 };
 		int end = 8;
 		for( int i = 0; i < monsterNum; i++ )
 		{
@@ -308,10 +308,10 @@ public class StageLoader : MonoBehaviour
 				Transform monster = SpawnMonster( mList[randMons].id );
 
 				int randPoint = Random.Range( 0, end );
-				monster.position = GameControl.instance.spawnPoints[arr[randPoint]].position;
+				monster.position = GameControl.instance.spawnPoints[freePoints[randPoint]].position;
 				// Partial Fisher-Yates: the picked slot is overwritten by the last unused one, so
 				// no spawn point is used twice in one tick.
-				arr[randPoint] = arr[--end];
+				freePoints[randPoint] = freePoints[--end];
 
 				Transform appearFx = PoolManager.Pools["FX"].Spawn( PoolManager.Pools["FX"].prefabs["AppearFx"] );
 				appearFx.position = monster.position;

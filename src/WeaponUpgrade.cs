@@ -14,33 +14,31 @@ public class WeaponUpgrade : MonoBehaviour {
 
 	/// <summary>
 	/// The six tables below are parallel and indexed by weapon level 0..22, so each must keep
-	/// exactly 23 entries. label_1 is the currency name, label_2 its cost, label_3 the material
-	/// name, label_4 the material count, label_5 the duration in minutes, label_6 the gem price for
-	/// finishing at once.
+	/// exactly 23 entries. finishPrices is the gem price for finishing at once.
 	/// </summary>
-	private string[] label_1 = {	"金币", "金币", "金币", "金币", "金币", "金币", "金币", 
+	private string[] currencyNames = {	"金币", "金币", "金币", "金币", "金币", "金币", "金币", 
 								"宝石", "宝石", "宝石", "宝石", "宝石", "宝石", "宝石", "宝石",
 								"宝石", "宝石", "宝石", "宝石", "宝石", "宝石", "宝石", "宝石"};
-	private string[] label_2 = {	"1000", "2000", "4000", "6000", "8000", "10000", "12000", 
+	private string[] costs = {	"1000", "2000", "4000", "6000", "8000", "10000", "12000", 
 								"10", "10", "10", "10", "10", "10", "10", "10",
 								"50", "50", "50", "50", "100", "100", "100", "100"};
-	private string[] label_3 = {	"强化金属", "强化金属", "强化金属", "晶合金 ", "晶合金", "晶合金", "晶合金",
+	private string[] materialNames = {	"强化金属", "强化金属", "强化金属", "晶合金 ", "晶合金", "晶合金", "晶合金",
 								"秘银", "秘银", "秘银", "秘银", "陨铁", "陨铁", "陨铁", "陨铁",
 								"巫师之心", "巫师之心", "巫师之心", "巫师之心", "巫师之心", "巫师之心", "巫师之心", "巫师之心"};
-	private string[] label_4 = {	"5", "5", "5", "5", "5", "5", "5", 
+	private string[] materialCounts = {	"5", "5", "5", "5", "5", "5", "5", 
 								"5", "5", "5", "5", "5", "5", "5", "5",
 								"5", "5", "5", "5", "10", "10", "10", "10"};
 	/// <summary>
 	/// Minutes shown to the player; the timer in OnClickUpgradeButton gets seconds, e.g. level 2
 	/// shows "3" and starts "180". Changing a duration means editing both places.
 	/// </summary>
-	private string[] label_5 = {	"0.5", "1", "3", "10", "15", "20", "25", 
+	private string[] minutes = {	"0.5", "1", "3", "10", "15", "20", "25", 
 								"30", "35", "40", "45", "60", "65", "70", "75",
 								"90", "95", "100", "105", "120", "120", "120", "120"};
 	/// <summary>
 	/// Parsed with int.Parse when paying to finish, so entries must stay plain integers.
 	/// </summary>
-	private string[] label_6 = {	"10", "10", "10", "20", "20", "20", "20", 
+	private string[] finishPrices = {	"10", "10", "10", "20", "20", "20", "20", 
 		"30", "30", "30", "30", "40", "40", "40", "40",
 		"50", "50", "50", "50", "100", "100", "100", "100"};
 								
@@ -90,70 +88,70 @@ public class WeaponUpgrade : MonoBehaviour {
 			arg = new string[]{	"马上强化 ?",
 								string.Empty,
 								"强化花费:",
-								label_1[temp_level] + ":",
-								label_3[temp_level] + ":",
+								currencyNames[temp_level] + ":",
+								materialNames[temp_level] + ":",
 								"所需时间:",
-								label_2[temp_level],
+								costs[temp_level],
 								"/" + PlayerData.instance.gold.ToString(),
-								label_4[temp_level],
+								materialCounts[temp_level],
 								"/" + PlayerData.instance.material_1.ToString(),
-								label_5[temp_level] + "分钟"};
+								minutes[temp_level] + "分钟"};
 		}
 		else if (temp_level >= 3 && temp_level <= 6)
 		{
 			arg = new string[]{	"马上强化 ?",
 								string.Empty,
 								"强化花费:",
-								label_1[temp_level] + ":",
-								label_3[temp_level] + ":",
+								currencyNames[temp_level] + ":",
+								materialNames[temp_level] + ":",
 								"所需时间:",
-								label_2[temp_level],
+								costs[temp_level],
 								"/" + PlayerData.instance.gold.ToString(),
-								label_4[temp_level],
+								materialCounts[temp_level],
 								"/" + PlayerData.instance.material_4.ToString(),
-								label_5[temp_level] + "分钟"};
+								minutes[temp_level] + "分钟"};
 		}
 		else if (temp_level >= 7 && temp_level <= 10)
 		{
 			arg = new string[]{	"马上强化 ?",
 								string.Empty,
 								"强化花费:",
-								label_1[temp_level] + ":",
-								label_3[temp_level] + ":",
+								currencyNames[temp_level] + ":",
+								materialNames[temp_level] + ":",
 								"所需时间:",
-								label_2[temp_level],
+								costs[temp_level],
 								"/" + PlayerData.instance.jewel.ToString(),
-								label_4[temp_level],
+								materialCounts[temp_level],
 								"/" + PlayerData.instance.material_2.ToString(),
-								label_5[temp_level] + "分钟"};
+								minutes[temp_level] + "分钟"};
 		}
 		else if (temp_level >= 11 && temp_level <= 14)
 		{
 			arg = new string[]{	"马上强化 ?",
 								string.Empty,
 								"强化花费:",
-								label_1[temp_level] + ":",
-								label_3[temp_level] + ":",
+								currencyNames[temp_level] + ":",
+								materialNames[temp_level] + ":",
 								"所需时间:",
-								label_2[temp_level],
+								costs[temp_level],
 								"/" + PlayerData.instance.jewel.ToString(),
-								label_4[temp_level],
+								materialCounts[temp_level],
 								"/" + PlayerData.instance.material_5.ToString(),
-								label_5[temp_level] + "分钟"};
+								minutes[temp_level] + "分钟"};
 		}
 		else if (temp_level >= 15 && temp_level <= 22)
 		{
 			arg = new string[]{	"马上强化 ?",
 								string.Empty,
 								"强化花费:",
-								label_1[temp_level] + ":",
-								label_3[temp_level] + ":",
+								currencyNames[temp_level] + ":",
+								materialNames[temp_level] + ":",
 								"所需时间:",
-								label_2[temp_level],
+								costs[temp_level],
 								"/" + PlayerData.instance.jewel.ToString(),
-								label_4[temp_level],
+								materialCounts[temp_level],
 								"/" + PlayerData.instance.material_3.ToString(),
-								label_5[temp_level] + "分钟"};
+								minutes[temp_level] + "分钟"};
 		}
 		button_upgrade.SetActive(true);
 		WeaponControl.instance.ShowPanel_Makesure(arg);
@@ -175,7 +173,7 @@ public class WeaponUpgrade : MonoBehaviour {
 							"宝石:           /",
 							string.Empty,
 							string.Empty,
-							label_6[temp_level],
+							finishPrices[temp_level],
 							PlayerData.instance.jewel.ToString(),
 							string.Empty,
 							string.Empty,
@@ -208,9 +206,9 @@ public class WeaponUpgrade : MonoBehaviour {
 
 	/// <summary>
 	/// Each case checks the PlayerData copy of the balance but subtracts from PlayerPrefs. The two
-	/// are expected to agree when the player clicks. Prices and material counts repeat label_2 and
-	/// label_4, and the timer strings are label_5 converted to seconds. Levels 19-22 all run for
-	/// 7200 seconds.
+	/// are expected to agree when the player clicks. Prices and material counts repeat costs and
+	/// materialCounts, and the timer strings are minutes converted to seconds. Levels 19-22 all run
+	/// for 7200 seconds.
 	/// </summary>
 	void OnClickUpgradeButton(GameObject go)
 	{
@@ -557,10 +555,10 @@ public class WeaponUpgrade : MonoBehaviour {
 			Debug.Log("~~~~temp_level is " + temp_level);
 			// Checks the saved gem balance directly, unlike the timed path, which checks
 			// PlayerData. Example: level 19 costs 100 gems.
-			if(PlayerPrefs.GetInt("jewel", 0) >= int.Parse(label_6[temp_level]))
+			if(PlayerPrefs.GetInt("jewel", 0) >= int.Parse(finishPrices[temp_level]))
 			{
-				Debug.Log("int.Parse(label_6[temp_level])" + int.Parse(label_6[temp_level]));
-				PlayerPrefs.SetInt("jewel", PlayerPrefs.GetInt("jewel", 0) - int.Parse(label_6[temp_level]));
+				Debug.Log("int.Parse(finishPrices[temp_level])" + int.Parse(finishPrices[temp_level]));
+				PlayerPrefs.SetInt("jewel", PlayerPrefs.GetInt("jewel", 0) - int.Parse(finishPrices[temp_level]));
 				// Stopping the timer is what ends the upgrade early; the gem charge comes first.
 				timers[temp_index].StopTimer();
 				WeaponControl.instance.Succeed("Upgrade");
